@@ -1,0 +1,114 @@
+using UnityEngine;
+using System;
+
+public class GiftManager : MonoBehaviour {
+
+	public int[] freeGiftSpans;
+	public int[] freeGiftValues;
+	public int minGiftValue = 50;
+	public int maxGiftValue = 100;
+
+	public bool IsFreeGiftAvailable() {
+		DateTime lastReceivedFreeGiftDate = LastReceivedFreeGiftDate();
+		var secondsPassed = UnbiasedTime.Instance.Now().Subtract(lastReceivedFreeGiftDate).TotalSeconds;
+		// A gift is available once the wait for the current gift index has passed since the last
+		// saved gift date.
+		if(secondsPassed >= 60 * MinutesRequiredForNextFreeGift()) {
+			Debug.Log("New Free Gift Available!");
+			return true;
+		} else {
+			Debug.Log("New Free Gift Not Available!");
+			return false;
+		}
+	}
+
+	public string FreeGiftTimeSpanLeft() {
+		string minLeft = string.Empty;
+		if(!IsFreeGiftAvailable()) {
+			System.DateTime now = UnbiasedTime.Instance.Now();
+			var lastRecedFreeGiftDate = LastReceivedFreeGiftDate();
+			var neededDate = lastRecedFreeGiftDate.AddMinutes(MinutesRequiredForNextFreeGift());
+			System.TimeSpan tsLeft = neededDate.Subtract(now);
+
+			// With hours left, minutes are rounded up by one; 1h 20m 30s shows "1h 21m". Under an
+			// hour the minutes are shown as they are.
+			if(tsLeft.Hours > 0) {
+				//Show only hours and minutes
+				minLeft = string.Format("{0}h {1}m", tsLeft.Hours, tsLeft.Minutes + 1);
+			} else {
+				minLeft = string.Format("{0}m", tsLeft.Minutes);
+			}
+		}
+		return minLeft;
+	}
+
+	public void RequestFreeGift() {
+		if(IsFreeGiftAvailable()) {
+			// Only ConsumeFreeGift moves the index and the timestamp, so asking for a gift can
+			// repeat without using it up.
+			int freeGiftCalled = PlayerPrefs.GetInt(Constants.PrefKeyLastFreeGiftSpanIndex, 0);
+
+			//Call event get number of coins to show
+			EventManager.TriggerEvent("RequestFreeGift", GetGiftValue(freeGiftCalled));
+		}
+	}
+
+	public void ConsumeFreeGift() {
+		if(IsFreeGiftAvailable()) {
+			int freeGiftCalled = PlayerPrefs.GetInt(Constants.PrefKeyLastFreeGiftSpanIndex, 0);
+			//Increase span index
+			PlayerPrefs.SetInt(Constants.PrefKeyLastFreeGiftSpanIndex, freeGiftCalled + 1);
+
+			//Save timestamp
+			DateTime now = UnbiasedTime.Instance.Now();
+			PlayerPrefs.SetString(Constants.PrefKeyLastReceivedFreeGiftDate, System.Convert.ToString(now));
+			PlayerPrefs.Save();
+		}
+	}
+
+	int GetGiftValue(int spanIndex) {
+		int giftValue = 0;
+
+		if(spanIndex < freeGiftValues.Length) {
+			giftValue = freeGiftValues[spanIndex];
+		} else {
+			// The int Range excludes maxGiftValue, so the gift is between minGiftValue and
+			// maxGiftValue - 1 before rounding.
+			giftValue = UnityEngine.Random.Range(minGiftValue, maxGiftValue);
+			// Integer division happens before rounding, so the value is cut down to a multiple of
+			// 5; 87 becomes 85.
+			giftValue = Mathf.RoundToInt(giftValue / 5) * 5;
+		}
+		return giftValue;
+	}
+
+	int MinutesRequiredForNextFreeGift() {
+		int minutesNeeded = -1;
+
+		int freeGiftCalled = PlayerPrefs.GetInt(Constants.PrefKeyLastFreeGiftSpanIndex, 0);
+		if(freeGiftCalled < freeGiftSpans.Length) {
+			minutesNeeded = freeGiftSpans[freeGiftCalled];
+		} else {
+			// After the configured spans run out, every later gift needs 360 minutes (6 hours).
+			minutesNeeded = 360;
+		}
+		return minutesNeeded;
+	}
+
+	/// <summary>
+	/// The first call saves the current time, so the first gift waits a full span from first use.
+	/// </summary>
+	DateTime LastReceivedFreeGiftDate() {
+		if(PlayerPrefs.HasKey(Constants.PrefKeyLastReceivedFreeGiftDate)) {
+			// The date is stored and read back with the current culture's format, so both must use
+			// the same culture.
+			return System.Convert.ToDateTime(PlayerPrefs.GetString(Constants.PrefKeyLastReceivedFreeGiftDate));
+		} else {
+			//Save now as first time
+			System.DateTime now = UnbiasedTime.Instance.Now();
+			PlayerPrefs.SetString(Constants.PrefKeyLastReceivedFreeGiftDate, System.Convert.ToString(now));
+			PlayerPrefs.Save();
+			return now;
+		}
+	}
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+/// <summary>
+/// Pressure plate: pressed while a player or wood box is inside the trigger, raised when one
+/// leaves.
+/// </summary>
+public class Switch : MonoBehaviour
+{
+    public Transform switchBase;
+    public Transform switchButton;
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "Player" || other.tag == "WoodBox")
+        {
+            PushDown();
+        }
+    }
+
+    void OnTriggerExit(Collider other)
+    {
+        // No count of occupants: any leaving object raises the button even if another is still on
+        // it.
+        if (other.tag == "Player" || other.tag == "WoodBox")
+        {
+            ReleaseUp();
+        }
+    }
+
+    void PushDown()
+    {
+        float scale = 0.05f;
+        // With scale 0.05 the button drops to -0.298 and the base to -0.099.
+        switchButton.localPosition = new Vector3(0, -6f * scale + 0.002f, 0);
+        switchBase.localPosition = new Vector3(0, -2f * scale + 0.001f, 0);
+
+        Singleton<SoundManager>.Instance.PlaySfx(Singleton<SoundManager>.Instance.pickupCoinSound);
+    }
+
+    void ReleaseUp()
+    {
+        switchBase.localPosition = Vector3.zero;
+        switchButton.localPosition = Vector3.zero;
+
+        Singleton<SoundManager>.Instance.PlaySfx(Singleton<SoundManager>.Instance.pickupCoinSound);
+    }
+}
