@@ -82,6 +82,17 @@ public class OptionsPanelController : MonoBehaviour {
     }
 
     public void OnToggleWeatherEffects() {
+        PlayerPrefs.SetInt(Constants.PrefKeyWeatherEffects, weatherEffectsToggle.isOn ? 1 : 0);
+        if (!weatherEffectsToggle.isOn) {
+            // StopWeather also stops the music, so music that was playing is started again.
+            bool isMusicPlaying = Singleton<SoundManager>.Instance.musicSource.isPlaying;
+            Singleton<WeatherManager>.Instance.StopWeather();
+            if (isMusicPlaying) {
+                Singleton<SoundManager>.Instance.ResumeBackgroundMusic();
+            }
+        }
+
+        Singleton<SoundManager>.Instance.PlaySfx(Singleton<SoundManager>.Instance.buttonClickSound);
     }
 
     public void OnButtonRemoveAds() {

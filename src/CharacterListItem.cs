@@ -177,8 +177,8 @@ public class CharacterListItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Unlock writes the player id as a PlayerPrefs key with value 1, but it never sets isUnlocked,
-    /// so later focus changes still follow the old state.
+    /// Unlock writes the player id as a PlayerPrefs key with value 1 and sets isUnlocked, so later
+    /// focus changes show the select button.
     /// </summary>
     public void Unlock()
     {
@@ -203,6 +203,7 @@ public class CharacterListItem : MonoBehaviour
         
         PlayerPrefs.SetInt(player.GetComponent<Player>().playerId, 1);
         PlayerPrefs.Save();
+        isUnlocked = true;
 
         Singleton<SoundManager>.Instance.PlaySfx(Singleton<SoundManager>.Instance.unlockSound);
     }

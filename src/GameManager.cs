@@ -206,6 +206,7 @@ public class GameManager : Singleton<GameManager> {
 		Application.targetFrameRate = 60;
 		numCoins = PlayerPrefs.GetInt(Constants.PrefKeyNumCoins, 0);
 		Singleton<UIManager>.Instance.UpdateCoinScore();
+		bestScore = PlayerPrefs.GetInt(Constants.PrefKeyBestScore, 0);
 
 		roadWithoutDotCellsList = new List<Vector2>();
 		roadCellsList = new List<Vector2>();
@@ -493,8 +494,10 @@ public class GameManager : Singleton<GameManager> {
 			roadWithoutDotCellsList.RemoveAt(randomIndex);
 		}
 
-		// Eating the last dot builds a new map, which resets the dot counters and both cell lists.
+		// Eating the last dot finishes the maze and builds a new map, which resets the dot counters
+		// and both cell lists.
 		if(mapDotsCollected >= mapDotsTotal) {
+			numMazesFinished++;
 			ResetGame();
 		}
 	}

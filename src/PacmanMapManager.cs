@@ -349,10 +349,10 @@ public class PacmanMapManager : MapManager
 	// This function is called when key pressed or a swipe from touchpad performed.
 	public override void OnSwipeOrKey(Character.Direction direction)
 	{
-		// The wanted heading is stored even when the move is ignored, so LateUpdate can use it
-		// when the current step ends.
+		// Input is ignored while a step is under way (MOVING); the wanted heading is stored even
+		// then, so LateUpdate can use it when the current step ends.
 		player.nextHeading = direction;
-		if (player.state == Character.State.IDLE || direction == Character.Direction.UNDEFINED || player.IsDead())
+		if (player.state == Character.State.MOVING || direction == Character.Direction.UNDEFINED || player.IsDead())
 		{
 			return;
 		}

@@ -144,7 +144,7 @@ public class SokobanMapManager : MapManager
             return;
 	    
         player.nextHeading = direction;
-        if (player.state == Character.State.IDLE || direction == Character.Direction.UNDEFINED || player.IsDead())
+        if (player.state == Character.State.MOVING || direction == Character.Direction.UNDEFINED || player.IsDead())
         {
             return;
         }
@@ -219,8 +219,8 @@ public class SokobanMapManager : MapManager
 
 	private void OnResetSokobanLevel()
 	{
-		// Reset and undo are ignored while the player is IDLE.
-		if (player.state == global::Character.State.IDLE)
+		// Reset and undo are ignored while a step is under way (MOVING).
+		if (player.state == global::Character.State.MOVING)
 		{
 			return;
 		}
@@ -244,7 +244,7 @@ public class SokobanMapManager : MapManager
 
 	private void OnUndoSokobanLevel()
 	{
-		if (player.state == global::Character.State.IDLE)
+		if (player.state == global::Character.State.MOVING)
 		{
 			return;
 		}

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using EnumTypes;
 
 public class WeaponsSpawningTimer : MonoBehaviour
 {

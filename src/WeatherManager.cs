@@ -15,6 +15,12 @@ public class WeatherManager : Singleton<WeatherManager>
         // exists at a time, even when the roll fails.
         StopWeather();
 
+        // With weather effects off in the options, the sky stays clear.
+        if (PlayerPrefs.GetInt(Constants.PrefKeyWeatherEffects, 1) == 0)
+        {
+            return false;
+        }
+
         var randomValue = Random.Range(0f, 1f);
         // A chance of 0 never rains and 1 always rains, because Random.Range for floats lies in
         // [0,1].
@@ -38,6 +44,11 @@ public class WeatherManager : Singleton<WeatherManager>
     public bool StartSnowyWeather(float chanceOfSnow)
     {
         StopWeather();
+
+        if (PlayerPrefs.GetInt(Constants.PrefKeyWeatherEffects, 1) == 0)
+        {
+            return false;
+        }
 
         var randomValue = Random.Range(0f, 1f);
         if (randomValue < chanceOfSnow)

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class FruitsSpawningTimer : MonoBehaviour
+{
+	private float nextActionTime;
+
+	public float spawningRate = 10f;
+
+	void Update ()
+	{
+		if (Singleton<GameManager>.Instance.isStarted && !Singleton<GameManager>.Instance.isPaused && Time.time > nextActionTime) {
+			nextActionTime = Time.time + spawningRate;
+
+			float percentSpawn = 0.9f;
+			if (Random.Range(0.0f, 1.0f) < percentSpawn)
+			{
+				EventManager.TriggerEvent("SpawnFruit");
+			}
+		}
+	}
+}

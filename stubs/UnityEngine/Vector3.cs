@@ -1,0 +1,137 @@
+// Stand-in for the game engine (UnityEngine): a 3D vector of floats.
+using System;
+
+namespace UnityEngine
+{
+	public struct Vector3
+	{
+		public float x;
+		public float y;
+		public float z;
+
+		public Vector3(float x, float y, float z)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = z;
+		}
+
+		public Vector3(float x, float y)
+		{
+			this.x = x;
+			this.y = y;
+			z = 0f;
+		}
+
+		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
+		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
+		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
+		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
+		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
+		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
+		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
+		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
+
+		public float this[int index]
+		{
+			get { return index == 0 ? x : index == 1 ? y : z; }
+			set {
+				if (index == 0) {
+					x = value;
+				} else if (index == 1) {
+					y = value;
+				} else {
+					z = value;
+				}
+			}
+		}
+
+		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
+
+		public Vector3 normalized
+		{
+			get {
+				float m = magnitude;
+				return m > 1e-5f ? this / m : zero;
+			}
+		}
+
+		public void Normalize()
+		{
+			this = normalized;
+		}
+
+		public static float Distance(Vector3 a, Vector3 b)
+		{
+			return (a - b).magnitude;
+		}
+
+		public static float Dot(Vector3 a, Vector3 b)
+		{
+			return a.x * b.x + a.y * b.y + a.z * b.z;
+		}
+
+		public static Vector3 Cross(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+		}
+
+		public static Vector3 Scale(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+		}
+
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
+		{
+			return LerpUnclamped(a, b, Mathf.Clamp01(t));
+		}
+
+		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
+		{
+			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+		}
+
+		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+		{
+			Vector3 d = target - current;
+			float m = d.magnitude;
+			if (m <= maxDistanceDelta || m == 0f) {
+				return target;
+			}
+			return current + d / m * maxDistanceDelta;
+		}
+
+		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
+		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
+
+		public static bool operator ==(Vector3 a, Vector3 b)
+		{
+			return (a - b).sqrMagnitude < 9.99999944E-11f;
+		}
+
+		public static bool operator !=(Vector3 a, Vector3 b)
+		{
+			return !(a == b);
+		}
+
+		public override bool Equals(object other)
+		{
+			return other is Vector3 v && x == v.x && y == v.y && z == v.z;
+		}
+
+		public override int GetHashCode()
+		{
+			return HashCode.Combine(x, y, z);
+		}
+
+		public override string ToString()
+		{
+			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
+		}
+	}
+}
