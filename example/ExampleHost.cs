@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
@@ -94,6 +95,10 @@ public class ExampleHost
 				return "no " + words[2] + " on " + words[1];
 			}
 		} else if (target.GetComponent<Button>() != null) {
+			// A button that is not interactable ignores the tap, as on the phone.
+			if (!target.GetComponent<Button>().interactable) {
+				return words[1] + " is off";
+			}
 			target.GetComponent<Button>().onClick.Invoke();
 		} else if (target.GetComponent<Toggle>() != null) {
 			Toggle toggle = target.GetComponent<Toggle>();
@@ -119,19 +124,30 @@ public class ExampleHost
 	}
 
 	/// <summary>
-	/// The active object of that name; else one whose copy name is that name plus "(Clone)".
+	/// The active object of that name or path ("Panel/button"), or whose copy name is that name
+	/// plus "(Clone)"; of several, the newest, which is on top (a panel opened over another).
 	/// </summary>
-	static GameObject Find(string name)
+	static GameObject Find(string path)
 	{
-		GameObject found = GameObject.Find(name);
-		if (found != null) {
-			return found;
-		}
-		foreach (GameObject obj in Engine.SceneObjects()) {
-			if (obj != null && obj.activeInHierarchy && obj.name == name + "(Clone)") {
-				return obj;
+		List<GameObject> objects = Engine.SceneObjects();
+		foreach (string suffix in new string[] { string.Empty, "(Clone)" }) {
+			for (int i = objects.Count - 1; i >= 0; i--) {
+				if (objects[i] != null && objects[i].activeInHierarchy && Matches(objects[i].transform, path + suffix)) {
+					return objects[i];
+				}
 			}
 		}
 		return null;
+	}
+
+	static bool Matches(Transform t, string path)
+	{
+		string[] names = path.Split('/');
+		for (int i = names.Length - 1; i >= 0; i--, t = t.parent) {
+			if (t == null || t.name != names[i]) {
+				return false;
+			}
+		}
+		return true;
 	}
 }

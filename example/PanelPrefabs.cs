@@ -42,6 +42,7 @@ public static class PanelPrefabs
 		options.soundToggle.isOn = true;
 		options.shadowToggle.isOn = true;
 		options.weatherEffectsToggle.isOn = true;
+		options.batterySavingToggle.isOn = false;
 		ui.optionsPanel = options.gameObject;
 
 		ui.creditsPanel = Done(Panel<CreditsPanelController>("CreditsPanel", "closeButton:OnButtonClose"));
@@ -104,6 +105,7 @@ public static class PanelPrefabs
 		challenge.boxPrefab = Tile("PreviewBox");
 		Placeholders.Fill(challenge);
 		challenge.newTag.GetComponent<Text>().text = "NEW";
+		challenge.newTag.SetActive(false);
 		challenges.sampleListItem = challenge.gameObject;
 		ui.challengesListPanel = Done(challenges);
 

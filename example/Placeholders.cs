@@ -10,7 +10,8 @@ using UnityEngine.UI;
 /// transform, audio source, or a GameObject used as a UI part) a blank placeholder named after the
 /// field: a child of the component's object when it has no descendant of that name already.
 /// Fields named "...Prefab(s)" or "...Particle" and GameObject arrays are prefabs, which the scene
-/// builders write out themselves.
+/// builders write out themselves. Other empty fields (hidden ones too) get what the engine's
+/// serializer would give them: an empty string, list or array, or a new serializable object.
 /// </summary>
 public static class Placeholders
 {
@@ -18,7 +19,7 @@ public static class Placeholders
 	{
 		for (Type type = component.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType) {
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				bool serialized = (field.IsPublic && !field.IsNotSerialized) || field.IsDefined(typeof(SerializeField), false);
+				bool serialized = (field.IsPublic && !field.IsDefined(typeof(NonSerializedAttribute), false)) || field.IsDefined(typeof(SerializeField), false);
 				if (!serialized || !IsEmpty(field.GetValue(component))) {
 					continue;
 				}
@@ -50,7 +51,7 @@ public static class Placeholders
 			return null;
 		}
 		if ((type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>))
-			|| (type.IsSerializable && type.GetConstructor(Type.EmptyTypes) != null)) {
+			|| (type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null)) {
 			return Activator.CreateInstance(type);
 		}
 		return null;
@@ -141,8 +142,8 @@ public static class Placeholders
 	}
 
 	/// <summary>
-	/// A GameObject meant as a UI part: a blank image that can be tapped, blink, fade and hold a
-	/// text, as the scripts use such parts.
+	/// A GameObject meant as a UI part: a blank image that can blink, fade and hold a text, and be
+	/// pressed when it is a button, as the scripts use such parts.
 	/// </summary>
 	public static GameObject UiPart(Transform owner, string name)
 	{
@@ -150,7 +151,9 @@ public static class Placeholders
 		Ensure(part, typeof(RawImage));
 		Ensure(part, typeof(CanvasGroup));
 		Ensure(part, typeof(Text));
-		Ensure(part, typeof(Button));
+		if (name.ToLowerInvariant().EndsWith("button")) {
+			Ensure(part, typeof(Button));
+		}
 		if (part.GetComponent<BlinkingButton>() == null) {
 			part.AddComponent<BlinkingButton>().blinkOnStart = false;
 		}

@@ -207,7 +207,8 @@ public static class Prefabs
 		GameObject prefab = Model("Helicopter", "Helicopter");
 		GameObject blades = new GameObject("blades");
 		blades.transform.SetParent(prefab.transform, false);
-		prefab.AddComponent<AudioSource>();
+		// The helicopter starts its sound itself, only with sound on.
+		prefab.AddComponent<AudioSource>().playOnAwake = false;
 		Helicopter helicopter = prefab.AddComponent<Helicopter>();
 		helicopter.blades = blades.transform;
 		helicopter.pickupParticlePrefab = Particle("PickupParticle", 1f, true);

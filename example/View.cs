@@ -1,11 +1,14 @@
+using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// What `show` prints: the open panels, a line on the world (theme, weather, music, sky, round),
-/// the texts on screen, and the map on screen as a grid with a character a cell. UP moves x + 1
+/// What `show` prints: the open panels, a line on the world (theme, weather, music, sky, player,
+/// round), the sounds played since the last show, the buttons and toggles on screen (which `tap`
+/// presses), the texts on screen, and the map on screen as a grid with a character a cell. UP moves x + 1
 /// and RIGHT y + 1, so the top line is the highest x and y runs left to right: each arrow key moves
 /// the player the way it points on the printout.
 /// </summary>
@@ -25,6 +28,21 @@ public static class View
 			return view.ToString().TrimEnd();
 		}
 		view.AppendLine(World(game));
+		view.AppendLine(Sounds(Singleton<SoundManager>.Instance.efxSource));
+		StringBuilder controls = new StringBuilder("buttons:");
+		foreach (GameObject obj in Engine.SceneObjects()) {
+			if (obj == null || !obj.activeInHierarchy) {
+				continue;
+			}
+			Button button = obj.GetComponent<Button>();
+			Toggle toggle = obj.GetComponent<Toggle>();
+			if (toggle != null) {
+				controls.Append(' ').Append(obj.name).Append(toggle.isOn ? "=on" : "=off");
+			} else if (button != null && obj.transform.IsChildOf(ui.uiCanvas.transform)) {
+				controls.Append(' ').Append(obj.name).Append(button.interactable ? string.Empty : "(off)");
+			}
+		}
+		view.AppendLine(controls.ToString());
 		foreach (GameObject obj in Engine.SceneObjects()) {
 			if (obj == null || !obj.activeInHierarchy) {
 				continue;
@@ -64,8 +82,50 @@ public static class View
 			}
 		}
 		string round = game.isGameOver ? "over" : game.isPaused ? "paused" : game.isStarted ? "playing" : "waiting";
-		return string.Format("world: {0}, weather {1}, music {2}, sky {3}{4}, round {5}",
-			map.currentTheme, weather, tune, skyName, sky.childCount > 0 ? " with stars" : string.Empty, round);
+		string player = map.player != null ? map.player.playerName : "none";
+		return string.Format("world: {0}, weather {1}, music {2}, sky {3}{4}, player {5}, round {6}",
+			map.currentTheme, weather, tune, skyName, sky.childCount > 0 ? " with stars" : string.Empty, player, round);
+	}
+
+	static AudioSource soundsSource;
+	static int soundsSeen, soundsAtPointSeen;
+
+	/// <summary>
+	/// The sound effects played since the last `show`, in order, each once with its count; a
+	/// sound played at a place in the world has the volume its distance gave it.
+	/// </summary>
+	static string Sounds(AudioSource effects)
+	{
+		List<AudioSource.PlayedAtPoint> atPoint = AudioSource.clipsPlayedAtPoint;
+		if (!ReferenceEquals(effects, soundsSource) || soundsAtPointSeen > atPoint.Count) {
+			soundsSource = effects;
+			soundsSeen = 0;
+			soundsAtPointSeen = atPoint.Count;
+		}
+		List<string> names = new List<string>();
+		Dictionary<string, int> counts = new Dictionary<string, int>();
+		for (int i = soundsSeen; i < effects.playedClips.Count; i++) {
+			Count(names, counts, effects.playedClips[i] != null ? effects.playedClips[i].name : "?");
+		}
+		for (int i = soundsAtPointSeen; i < atPoint.Count; i++) {
+			Count(names, counts, string.Format(CultureInfo.InvariantCulture, "{0}@{1:0.00}", atPoint[i].clip != null ? atPoint[i].clip.name : "?", atPoint[i].volume));
+		}
+		soundsSeen = effects.playedClips.Count;
+		soundsAtPointSeen = atPoint.Count;
+		StringBuilder line = new StringBuilder("sounds:");
+		foreach (string name in names) {
+			line.Append(' ').Append(name).Append(counts[name] > 1 ? " x" + counts[name] : string.Empty);
+		}
+		return line.ToString();
+	}
+
+	static void Count(List<string> names, Dictionary<string, int> counts, string name)
+	{
+		if (!counts.ContainsKey(name)) {
+			names.Add(name);
+			counts[name] = 0;
+		}
+		counts[name]++;
 	}
 
 	static void Pacman(StringBuilder view, PacmanMapManager map)
@@ -119,7 +179,9 @@ public static class View
 			grid[box.x, box.y] = grid[box.x, box.y] == '.' ? '*' : '$';
 		}
 		Vec2I at = puzzle.getPlayerPosition();
-		grid[at.x, at.y] = grid[at.x, at.y] == '.' ? '+' : '@';
+		if (map.player != null && map.player.gameObject.activeInHierarchy) {
+			grid[at.x, at.y] = grid[at.x, at.y] == '.' ? '+' : '@';
+		}
 		Grid(view, grid);
 		view.AppendLine(SokobanLegend);
 	}
@@ -135,16 +197,19 @@ public static class View
 				grid[x, y] = inside ? ' ' : '#';
 			}
 		}
+		string helicopter = "no helicopter";
 		foreach (GameObject obj in Engine.SceneObjects()) {
 			if (obj != null && obj.activeInHierarchy) {
 				if (obj.GetComponent<Helicopter>() != null) {
 					Put(grid, rank, map, obj.transform, 'H', 1, border);
+					Vector3 from = obj.transform.position - map.mapHolder.position;
+					helicopter = string.Format("helicopter over cell ({0}, {1})", Mathf.RoundToInt(from.x / map.cellSize), Mathf.RoundToInt(from.z / map.cellSize));
 				} else if (obj.GetComponent<GiftBox>() != null) {
 					Put(grid, rank, map, obj.transform, 'G', 2, border);
 				}
 			}
 		}
-		view.AppendLine("free gift map");
+		view.AppendLine("free gift map, " + helicopter + " (the grid starts at cell -" + border + ")");
 		Grid(view, grid);
 		view.AppendLine("legend: # ground, H helicopter, G gift box");
 	}

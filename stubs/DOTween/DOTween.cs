@@ -31,8 +31,14 @@ namespace DG.Tweening
 		{
 			Tween[] playing = active.ToArray();
 			foreach (Tween t in playing) {
-				if (!t.killed) {
+				if (t.killed) {
+					continue;
+				}
+				try {
 					t.Update(deltaTime);
+				} catch (Exception e) {
+					t.killed = true;
+					Console.Error.WriteLine("[DOTween] a tween failed and was killed: " + e);
 				}
 			}
 			active.RemoveAll(t => t.killed);

@@ -12,6 +12,8 @@ namespace UnityEngine
 		internal bool enabledState;
 		internal bool started;
 		internal bool startQueued;
+		// Which of Update (1) and LateUpdate (2) the script has; -1 until looked up.
+		internal int frameMessages = -1;
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{

@@ -38,15 +38,80 @@ namespace UnityEngine
 			return ((long)lo << 32) | (uint)hi;
 		}
 
+		// Whether the collider takes part this frame (enabled, on a live object that is not being
+		// destroyed); then its body (the first Rigidbody on its object or a parent) and its box,
+		// worked out again only when something on its way up has changed.
+		static bool Inspect(Collider c, out Rigidbody body, out Bounds box)
+		{
+			body = null;
+			box = default(Bounds);
+			if (c.destroyed || c.destroyPending || !c.enabled || Runtime.loading) {
+				return false;
+			}
+			long newest = 0;
+			for (Transform t = c.owner.transformPart; ; t = t.parentPart) {
+				GameObject go = t.owner;
+				if (!go.activeFlag || go.destroyed || go.destroyPending) {
+					return false;
+				}
+				if (t.changedAt > newest) {
+					newest = t.changedAt;
+				}
+				if (t.parentPart is null) {
+					if (go.prefabRoot) {
+						return false;
+					}
+					break;
+				}
+			}
+			if (c.cachedAt < 0 || newest > c.cachedAt || c.cachedBodies != Runtime.bodiesChanged) {
+				c.cachedBody = FindBody(c);
+				c.cachedBounds = c.WorldBounds();
+				c.cachedAt = Transform.changes;
+				c.cachedBodies = Runtime.bodiesChanged;
+			}
+			body = c.cachedBody;
+			box = c.cachedBounds;
+			return true;
+		}
+
+		static Rigidbody FindBody(Collider c)
+		{
+			for (Transform t = c.owner.transformPart; !(t is null); t = t.parentPart) {
+				foreach (Component part in t.owner.components) {
+					if (part is Rigidbody rb && !rb.destroyed && !rb.destroyPending) {
+						return rb;
+					}
+				}
+			}
+			return null;
+		}
+
+		// A collider taking part this frame, with its body and world box.
+		sealed class Entry
+		{
+			public Collider collider;
+			public Rigidbody body;
+			public Vector3 min;
+			public Vector3 max;
+
+			public bool Overlaps(Entry o)
+			{
+				return min.x < o.max.x && max.x > o.min.x && min.y < o.max.y && max.y > o.min.y && min.z < o.max.z && max.z > o.min.z;
+			}
+		}
+
 		internal static void Step(float dt)
 		{
-			List<Collider> cols = new List<Collider>();
-			Dictionary<Collider, Rigidbody> bodyOf = new Dictionary<Collider, Rigidbody>(ReferenceEqualityComparer.Instance);
+			List<Entry> entries = new List<Entry>();
+			Dictionary<Collider, Entry> entryOf = new Dictionary<Collider, Entry>(ReferenceEqualityComparer.Instance);
 			foreach (Collider c in Runtime.colliders) {
-				if (c.enabled && TakesPart(c)) {
-					Rigidbody rb = c.attachedRigidbody;
-					cols.Add(c);
-					bodyOf[c] = rb != null && !rb.destroyPending ? rb : null;
+				Rigidbody rb;
+				Bounds b;
+				if (Inspect(c, out rb, out b)) {
+					Entry e = new Entry { collider = c, body = rb, min = b.min, max = b.max };
+					entries.Add(e);
+					entryOf[c] = e;
 				}
 			}
 
@@ -55,32 +120,25 @@ namespace UnityEngine
 				if (rb.isKinematic || !TakesPart(rb)) {
 					continue;
 				}
-				Move(rb, dt, cols, bodyOf, newSolids);
+				Move(rb, dt, entries, newSolids);
 			}
 
-			Dictionary<Collider, Bounds> bounds = new Dictionary<Collider, Bounds>(ReferenceEqualityComparer.Instance);
-			foreach (Collider c in cols) {
-				bounds[c] = c.WorldBounds();
-			}
 			Dictionary<long, Contact> newTriggers = new Dictionary<long, Contact>();
-			foreach (Collider a in cols) {
-				Rigidbody ra = bodyOf[a];
-				if (ra == null) {
+			foreach (Entry a in entries) {
+				Rigidbody ra = a.body;
+				if (ra is null) {
 					continue;
 				}
-				foreach (Collider b in cols) {
-					Rigidbody rb = bodyOf[b];
-					if (ReferenceEquals(a, b) || ReferenceEquals(ra, rb) || (rb != null && b.id < a.id)) {
+				foreach (Entry b in entries) {
+					Rigidbody rb = b.body;
+					if (ReferenceEquals(a, b) || ReferenceEquals(ra, rb) || (!(rb is null) && b.collider.id < a.collider.id) || !a.Overlaps(b)) {
 						continue;
 					}
-					if (!bounds[a].Intersects(bounds[b])) {
-						continue;
-					}
-					Contact contact = new Contact { a = a, b = b, relativeVelocity = ra.velocity - (rb != null ? rb.velocity : Vector3.zero) };
-					if (a.isTrigger || b.isTrigger) {
-						newTriggers[Key(a, b)] = contact;
-					} else if (!ra.isKinematic || (rb != null && !rb.isKinematic)) {
-						newSolids[Key(a, b)] = contact;
+					Contact contact = new Contact { a = a.collider, b = b.collider, relativeVelocity = ra.velocity - (rb is null ? Vector3.zero : rb.velocity) };
+					if (a.collider.isTrigger || b.collider.isTrigger) {
+						newTriggers[Key(a.collider, b.collider)] = contact;
+					} else if (!ra.isKinematic || (!(rb is null) && !rb.isKinematic)) {
+						newSolids[Key(a.collider, b.collider)] = contact;
 					}
 				}
 			}
@@ -91,7 +149,7 @@ namespace UnityEngine
 			solids = newSolids;
 			foreach (KeyValuePair<long, Contact> p in oldTriggers) {
 				Contact c = p.Value;
-				if (!newTriggers.ContainsKey(p.Key) && c.a.enabled && c.b.enabled && TakesPart(c.a) && TakesPart(c.b)) {
+				if (!newTriggers.ContainsKey(p.Key) && entryOf.ContainsKey(c.a) && entryOf.ContainsKey(c.b)) {
 					SendPair(c, "OnTriggerExit", false);
 				}
 			}
@@ -102,17 +160,17 @@ namespace UnityEngine
 			}
 			foreach (KeyValuePair<long, Contact> p in newSolids) {
 				if (!oldSolids.ContainsKey(p.Key)) {
-					Stop(bodyOf, p.Value.a);
-					Stop(bodyOf, p.Value.b);
+					Stop(p.Value.a);
+					Stop(p.Value.b);
 					SendPair(p.Value, "OnCollisionEnter", true);
 				}
 			}
 		}
 
-		static void Stop(Dictionary<Collider, Rigidbody> bodyOf, Collider c)
+		static void Stop(Collider c)
 		{
-			Rigidbody rb;
-			if (bodyOf.TryGetValue(c, out rb) && rb != null && !rb.isKinematic) {
+			Rigidbody rb = c.attachedRigidbody;
+			if (rb != null && !rb.isKinematic) {
 				rb.velocity = Vector3.zero;
 			}
 		}
@@ -138,7 +196,7 @@ namespace UnityEngine
 
 		// Moves a body by its velocity one axis at a time; a solid collider in the way stops it
 		// against that collider, and the body's velocity becomes zero.
-		static void Move(Rigidbody rb, float dt, List<Collider> cols, Dictionary<Collider, Rigidbody> bodyOf, Dictionary<long, Contact> contacts)
+		static void Move(Rigidbody rb, float dt, List<Entry> entries, Dictionary<long, Contact> contacts)
 		{
 			if (rb.useGravity) {
 				rb.velocity += gravity * dt;
@@ -147,57 +205,64 @@ namespace UnityEngine
 			if (delta.x == 0f && delta.y == 0f && delta.z == 0f) {
 				return;
 			}
-			List<Collider> own = new List<Collider>();
-			List<Collider> others = new List<Collider>();
-			foreach (Collider c in cols) {
-				if (c.isTrigger) {
+			List<Entry> own = new List<Entry>();
+			foreach (Entry e in entries) {
+				if (ReferenceEquals(e.body, rb)) {
+					own.Add(e);
+				}
+			}
+			// Only solid colliders that the whole move could reach.
+			List<Entry> others = new List<Entry>();
+			foreach (Entry mine in own) {
+				if (mine.collider.isTrigger) {
 					continue;
 				}
-				if (ReferenceEquals(bodyOf[c], rb)) {
-					own.Add(c);
-				} else {
-					others.Add(c);
+				Entry swept = new Entry { min = Vector3.Min(mine.min, mine.min + delta), max = Vector3.Max(mine.max, mine.max + delta) };
+				foreach (Entry e in entries) {
+					if (!ReferenceEquals(e.body, rb) && !e.collider.isTrigger && swept.Overlaps(e) && !others.Contains(e)) {
+						others.Add(e);
+					}
 				}
 			}
 			Vector3 moved = Vector3.zero;
 			bool blocked = false;
-			if (own.Count > 0) {
-				List<Bounds> ownBounds = own.ConvertAll(c => c.WorldBounds());
-				List<Bounds> otherBounds = others.ConvertAll(c => c.WorldBounds());
-				for (int axis = 0; axis < 3; axis++) {
-					float d = delta[axis];
-					if (d == 0f) {
+			for (int axis = 0; axis < 3; axis++) {
+				float d = delta[axis];
+				if (d == 0f) {
+					continue;
+				}
+				foreach (Entry mine in own) {
+					if (mine.collider.isTrigger) {
 						continue;
 					}
-					for (int i = 0; i < own.Count; i++) {
-						for (int j = 0; j < others.Count; j++) {
-							Bounds before = Shift(ownBounds[i], moved);
-							Vector3 step = moved;
-							step[axis] += d;
-							Bounds after = Shift(ownBounds[i], step);
-							if (!after.Intersects(otherBounds[j]) || before.Intersects(otherBounds[j])) {
-								continue;
-							}
-							float allowed = d > 0f ? otherBounds[j].min[axis] - before.max[axis] : otherBounds[j].max[axis] - before.min[axis];
-							d = d > 0f ? Math.Max(0f, Math.Min(d, allowed)) : Math.Min(0f, Math.Max(d, allowed));
-							blocked = true;
-							contacts[Key(own[i], others[j])] = new Contact { a = own[i], b = others[j], relativeVelocity = rb.velocity };
+					foreach (Entry other in others) {
+						Entry before = Shift(mine, moved);
+						Vector3 step = moved;
+						step[axis] += d;
+						if (!Shift(mine, step).Overlaps(other) || before.Overlaps(other)) {
+							continue;
 						}
+						float allowed = d > 0f ? other.min[axis] - before.max[axis] : other.max[axis] - before.min[axis];
+						d = d > 0f ? Math.Max(0f, Math.Min(d, allowed)) : Math.Min(0f, Math.Max(d, allowed));
+						blocked = true;
+						contacts[Key(mine.collider, other.collider)] = new Contact { a = mine.collider, b = other.collider, relativeVelocity = rb.velocity };
 					}
-					moved[axis] = d;
 				}
-			} else {
-				moved = delta;
+				moved[axis] = d;
 			}
 			rb.transform.position += moved;
+			foreach (Entry mine in own) {
+				mine.min += moved;
+				mine.max += moved;
+			}
 			if (blocked) {
 				rb.velocity = Vector3.zero;
 			}
 		}
 
-		static Bounds Shift(Bounds b, Vector3 by)
+		static Entry Shift(Entry e, Vector3 by)
 		{
-			return new Bounds(b.center + by, b.size);
+			return new Entry { min = e.min + by, max = e.max + by };
 		}
 	}
 }

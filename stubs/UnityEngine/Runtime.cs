@@ -19,6 +19,9 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string), MethodInfo[]> methodCache = new Dictionary<(Type, string), MethodInfo[]>();
 		static bool needsCompact;
 
+		// Counts changes to the set of Rigidbodies (physics looks the bodies up again).
+		internal static long bodiesChanged;
+
 		// While a scene is being built nothing is woken; the load wakes it all at the end.
 		internal static bool loading;
 
@@ -86,6 +89,7 @@ namespace UnityEngine
 				colliders.Add(col);
 			} else if (c is Rigidbody body) {
 				bodies.Add(body);
+				bodiesChanged++;
 			}
 			if (wake && IsLive(c.owner)) {
 				Wake(c);
@@ -219,8 +223,12 @@ namespace UnityEngine
 
 		internal static void RunUpdate(string message)
 		{
+			int bit = message == "Update" ? 1 : 2;
 			foreach (MonoBehaviour script in scripts.ToArray()) {
-				if (script.started && script.enabledState && !script.destroyed && HasMessage(script.GetType(), message)) {
+				if (script.frameMessages < 0) {
+					script.frameMessages = (HasMessage(script.GetType(), "Update") ? 1 : 0) | (HasMessage(script.GetType(), "LateUpdate") ? 2 : 0);
+				}
+				if ((script.frameMessages & bit) != 0 && script.started && script.enabledState && !script.destroyed) {
 					CallMessage(script, message, null, false, false);
 				}
 			}
@@ -316,6 +324,7 @@ namespace UnityEngine
 				pendingDestroys.Add(new KeyValuePair<Object, double>(obj, Time.now + delay));
 				if (delay <= 0f) {
 					obj.destroyPending = true;
+					bodiesChanged++;
 				}
 			} else {
 				obj.destroyed = true;
@@ -370,6 +379,7 @@ namespace UnityEngine
 				c.owner.components.Remove(c);
 				c.destroyed = true;
 				needsCompact = true;
+				bodiesChanged++;
 			} else {
 				obj.destroyed = true;
 			}

@@ -14,34 +14,56 @@ namespace UnityEngine
 		Quaternion localRot = Quaternion.identity;
 		Vector3 localScl = Vector3.one;
 
+		// Stamp of the last change to this transform (its values or its parent), from one counter
+		// for all; physics keeps a collider's box until a stamp on its way up is newer.
+		internal static long changes;
+		internal long changedAt;
+
+		void Changed()
+		{
+			changedAt = ++changes;
+		}
+
 		public Vector3 localPosition
 		{
 			get { return localPos; }
-			set { localPos = value; }
+			set {
+				localPos = value;
+				Changed();
+			}
 		}
 
 		public Quaternion localRotation
 		{
 			get { return localRot; }
-			set { localRot = value; }
+			set {
+				localRot = value;
+				// Boxes ignore rotation, so a turn only matters to the children's places.
+				if (children.Count > 0) {
+					Changed();
+				}
+			}
 		}
 
 		public Vector3 localScale
 		{
 			get { return localScl; }
-			set { localScl = value; }
+			set {
+				localScl = value;
+				Changed();
+			}
 		}
 
 		public Vector3 position
 		{
 			get { return parentPart is null ? localPos : parentPart.TransformPoint(localPos); }
-			set { localPos = parentPart is null ? value : parentPart.InverseTransformPoint(value); }
+			set { localPosition = parentPart is null ? value : parentPart.InverseTransformPoint(value); }
 		}
 
 		public Quaternion rotation
 		{
 			get { return parentPart is null ? localRot : parentPart.rotation * localRot; }
-			set { localRot = parentPart is null ? value : Quaternion.Inverse(parentPart.rotation) * value; }
+			set { localRotation = parentPart is null ? value : Quaternion.Inverse(parentPart.rotation) * value; }
 		}
 
 		public Vector3 lossyScale
@@ -58,7 +80,7 @@ namespace UnityEngine
 		public Vector3 localEulerAngles
 		{
 			get { return localRot.eulerAngles; }
-			set { localRot = Quaternion.Euler(value); }
+			set { localRotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -119,7 +141,7 @@ namespace UnityEngine
 					Vector3 ps = newParent.lossyScale;
 					worldScale = new Vector3(Divide(worldScale.x, ps.x), Divide(worldScale.y, ps.y), Divide(worldScale.z, ps.z));
 				}
-				localScl = worldScale;
+				localScale = worldScale;
 			}
 			Runtime.LivenessChanged(owner, wasLive);
 		}
@@ -134,6 +156,7 @@ namespace UnityEngine
 			if (!(newParent is null)) {
 				newParent.children.Add(this);
 			}
+			Changed();
 		}
 
 		static float Divide(float a, float b)
@@ -192,7 +215,7 @@ namespace UnityEngine
 		{
 			Quaternion q = Quaternion.Euler(eulers);
 			if (relativeTo == Space.Self) {
-				localRot = localRot * q;
+				localRotation = localRot * q;
 			} else {
 				rotation = q * rotation;
 			}
@@ -207,7 +230,7 @@ namespace UnityEngine
 		{
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			if (relativeTo == Space.Self) {
-				localRot = localRot * q;
+				localRotation = localRot * q;
 			} else {
 				rotation = q * rotation;
 			}
@@ -252,11 +275,23 @@ namespace UnityEngine
 			return children.ToArray().GetEnumerator();
 		}
 
+		// World position and lossy scale in one walk up (for physics).
+		internal void GetWorld(out Vector3 worldPosition, out Vector3 worldScale)
+		{
+			worldPosition = localPos;
+			worldScale = localScl;
+			for (Transform p = parentPart; !(p is null); p = p.parentPart) {
+				worldPosition = p.localPos + p.localRot * Vector3.Scale(p.localScl, worldPosition);
+				worldScale = Vector3.Scale(p.localScl, worldScale);
+			}
+		}
+
 		internal void CopyLocalFrom(Transform other)
 		{
 			localPos = other.localPos;
 			localRot = other.localRot;
 			localScl = other.localScl;
+			Changed();
 		}
 	}
 }
