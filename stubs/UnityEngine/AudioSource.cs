@@ -1,6 +1,6 @@
 // Stand-in for the game engine (UnityEngine): a sound source that plays nothing but records what it
 // plays: playedClips (Play and PlayOneShot, in order) and, for PlayClipAtPoint,
-// AudioSource.clipsPlayedAtPoint. isPlaying is true from Play until Stop or Pause.
+// AudioSource.clipsPlayedAtPoint. isPlaying is true from Play until Stop.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -18,40 +18,24 @@ namespace UnityEngine
 
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
-		public float spatialBlend;
 		public float minDistance = 1f;
 		public float maxDistance = 500f;
 		public List<AudioClip> playedClips = new List<AudioClip>();
 		bool playing;
-		bool paused;
 
-		public bool isPlaying { get { return playing && !paused; } }
+		public bool isPlaying { get { return playing; } }
 
 		public void Play()
 		{
 			playing = true;
-			paused = false;
 			playedClips.Add(clip);
 		}
 
 		public void Stop()
 		{
 			playing = false;
-			paused = false;
-		}
-
-		public void Pause()
-		{
-			paused = true;
-		}
-
-		public void UnPause()
-		{
-			paused = false;
 		}
 
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
@@ -75,7 +59,6 @@ namespace UnityEngine
 		{
 			playedClips = new List<AudioClip>();
 			playing = false;
-			paused = false;
 		}
 	}
 }

@@ -19,10 +19,5 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		public bool isActiveAndEnabled
-		{
-			get { return enabledFlag && owner != null && owner.activeInHierarchy; }
-		}
 	}
 }

@@ -1,5 +1,4 @@
-// Stand-in for the game engine (UnityEngine): RGBA colours with channels from 0 to 1, and the
-// byte form Color32.
+// Stand-in for the game engine (UnityEngine): RGBA colours with channels from 0 to 1.
 using System;
 
 namespace UnityEngine
@@ -24,20 +23,9 @@ namespace UnityEngine
 		}
 
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color grey { get { return gray; } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
-		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
 		public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
-
-		public static Color Lerp(Color a, Color b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
 
 		public static bool operator ==(Color a, Color b)
 		{
@@ -47,11 +35,6 @@ namespace UnityEngine
 		public static bool operator !=(Color a, Color b)
 		{
 			return !(a == b);
-		}
-
-		public static implicit operator Color(Color32 c)
-		{
-			return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
 		}
 
 		public override bool Equals(object other)
@@ -67,32 +50,6 @@ namespace UnityEngine
 		public override string ToString()
 		{
 			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
-		}
-	}
-
-	public struct Color32
-	{
-		public byte r;
-		public byte g;
-		public byte b;
-		public byte a;
-
-		public Color32(byte r, byte g, byte b, byte a)
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = a;
-		}
-
-		public static implicit operator Color32(Color c)
-		{
-			return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-		}
-
-		static byte ToByte(float f)
-		{
-			return (byte)Math.Round(Mathf.Clamp01(f) * 255f);
 		}
 	}
 }

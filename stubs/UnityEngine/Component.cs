@@ -1,7 +1,4 @@
 // Stand-in for the game engine (UnityEngine): a part of a GameObject.
-using System;
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
 	public class Component : Object
@@ -20,15 +17,15 @@ namespace UnityEngine
 
 		internal override string GetName()
 		{
-			return owner != null ? owner.name : base.GetName();
+			return owner is null ? base.GetName() : owner.name;
 		}
 
 		internal override void SetName(string value)
 		{
-			if (owner != null) {
-				owner.name = value;
-			} else {
+			if (owner is null) {
 				base.SetName(value);
+			} else {
+				owner.name = value;
 			}
 		}
 
@@ -42,44 +39,14 @@ namespace UnityEngine
 		{
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return owner.CompareTag(tag);
-		}
-
 		public T GetComponent<T>()
 		{
 			return owner.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return owner.GetComponent(type);
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return owner.GetComponents<T>();
-		}
-
 		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{
 			return owner.GetComponentInChildren<T>(includeInactive);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-		{
-			return owner.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			return owner.GetComponentInParent<T>();
-		}
-
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			owner.SendMessage(methodName, value, options);
 		}
 	}
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string methodName;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		internal object waitFor;
@@ -27,7 +26,7 @@ namespace UnityEngine
 	{
 		static readonly List<Coroutine> running = new List<Coroutine>();
 
-		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) {
 				Debug.LogError("StartCoroutine: the routine is null");
@@ -40,7 +39,6 @@ namespace UnityEngine
 			}
 			Coroutine c = new Coroutine();
 			c.owner = owner;
-			c.methodName = methodName;
 			c.stack.Push(routine);
 			running.Add(c);
 			Advance(c);
@@ -126,63 +124,6 @@ namespace UnityEngine
 				c.done = true;
 			}
 			running.Clear();
-		}
-	}
-
-	// Invoke and InvokeRepeating: due calls run in the frame's coroutine step, by method name.
-	internal static class Invokes
-	{
-		sealed class Entry
-		{
-			public MonoBehaviour target;
-			public string method;
-			public double due;
-			public double rate;
-			public bool cancelled;
-		}
-
-		static readonly List<Entry> entries = new List<Entry>();
-
-		internal static void Add(MonoBehaviour target, string method, float delay, float rate)
-		{
-			entries.Add(new Entry { target = target, method = method, due = Time.now + delay, rate = rate });
-		}
-
-		internal static void Cancel(MonoBehaviour target, string method)
-		{
-			foreach (Entry e in entries) {
-				if (e.target == target && (method == null || e.method == method)) {
-					e.cancelled = true;
-				}
-			}
-		}
-
-		internal static void Tick()
-		{
-			foreach (Entry e in entries.ToArray()) {
-				if (e.cancelled) {
-					continue;
-				}
-				if (e.target.destroyed) {
-					e.cancelled = true;
-					continue;
-				}
-				if (Time.now + 1e-5 < e.due) {
-					continue;
-				}
-				if (e.rate > 0) {
-					e.due += e.rate;
-				} else {
-					e.cancelled = true;
-				}
-				Runtime.CallMessage(e.target, e.method, null, false, true);
-			}
-			entries.RemoveAll(e => e.cancelled);
-		}
-
-		internal static void Clear()
-		{
-			entries.Clear();
 		}
 	}
 }

@@ -28,7 +28,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return transformPart; } }
-		public GameObject gameObject { get { return this; } }
 
 		public string tag
 		{
@@ -216,19 +215,12 @@ namespace UnityEngine
 
 		public static GameObject FindWithTag(string tag)
 		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> found = new List<GameObject>();
 			foreach (GameObject go in Runtime.SceneObjectsSnapshot()) {
 				if (go.tagValue == tag && go.activeInHierarchy) {
-					found.Add(go);
+					return go;
 				}
 			}
-			return found.ToArray();
+			return null;
 		}
 
 		// A unit box: MeshFilter (1 x 1 x 1 mesh), MeshRenderer and BoxCollider of size 1.

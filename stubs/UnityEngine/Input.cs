@@ -22,10 +22,8 @@ namespace UnityEngine
 		public static void AddTouch(Vector2 position, TouchPhase phase)
 		{
 			Touch touch = new Touch();
-			touch.fingerId = 0;
 			touch.position = position;
 			touch.phase = phase;
-			touch.deltaPosition = phase == TouchPhase.Began ? Vector2.zero : position - lastTouchPosition;
 			lastTouchPosition = position;
 			queuedTouches.Add(touch);
 		}
@@ -80,9 +78,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 

@@ -17,14 +17,14 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			return Coroutines.Start(this, routine, null);
+			return Coroutines.Start(this, routine);
 		}
 
 		public Coroutine StartCoroutine(string methodName)
 		{
 			object result = Runtime.CallMessage(this, methodName, null, false, true);
 			if (result is IEnumerator routine) {
-				return Coroutines.Start(this, routine, methodName);
+				return Coroutines.Start(this, routine);
 			}
 			Debug.LogError("Coroutine '" + methodName + "' couldn't be started on " + GetType().Name);
 			return null;

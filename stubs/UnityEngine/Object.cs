@@ -31,11 +31,6 @@ namespace UnityEngine
 			objectName = value ?? string.Empty;
 		}
 
-		public int GetInstanceID()
-		{
-			return id;
-		}
-
 		internal static bool IsAlive(Object o)
 		{
 			return !(o is null) && !o.destroyed;
@@ -82,11 +77,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float t = 0f)
 		{
 			Runtime.Destroy(obj, t);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			Runtime.DestroyNow(obj);
 		}
 
 		public static T Instantiate<T>(T original) where T : Object

@@ -51,20 +51,10 @@ namespace UnityEngine
 			playing = true;
 			playStart = Time.now;
 			if (withChildren) {
-				foreach (ParticleSystem child in GetComponentsInChildren<ParticleSystem>(true)) {
+				foreach (ParticleSystem child in owner.GetComponentsInChildren<ParticleSystem>(true)) {
 					if (!ReferenceEquals(child, this)) {
 						child.Play(false);
 					}
-				}
-			}
-		}
-
-		public void Stop(bool withChildren = true)
-		{
-			playing = false;
-			if (withChildren) {
-				foreach (ParticleSystem child in GetComponentsInChildren<ParticleSystem>(true)) {
-					child.playing = false;
 				}
 			}
 		}
@@ -75,7 +65,7 @@ namespace UnityEngine
 				return true;
 			}
 			if (withChildren) {
-				foreach (ParticleSystem child in GetComponentsInChildren<ParticleSystem>(true)) {
+				foreach (ParticleSystem child in owner.GetComponentsInChildren<ParticleSystem>(true)) {
 					if (child.isPlaying) {
 						return true;
 					}

@@ -15,23 +15,15 @@ namespace UnityEngine
 		public Ray(Vector3 origin, Vector3 direction)
 		{
 			this.origin = origin;
-			this.direction = direction.normalized;
+			this.direction = direction;
 		}
 
-		public Vector3 origin { get; set; }
-		public Vector3 direction { get; set; }
-
-		public Vector3 GetPoint(float distance)
-		{
-			return origin + direction * distance;
-		}
+		public Vector3 origin { get; }
+		public Vector3 direction { get; }
 	}
 
 	public struct RaycastHit
 	{
-		public Collider collider { get; set; }
-		public Vector3 point { get; set; }
-		public float distance { get; set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		public Transform transform { get { return null; } }
 	}
 }

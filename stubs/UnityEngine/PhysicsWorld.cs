@@ -13,7 +13,6 @@ namespace UnityEngine
 		{
 			public Collider a;
 			public Collider b;
-			public Vector3 relativeVelocity;
 		}
 
 		static readonly Vector3 gravity = new Vector3(0f, -9.81f, 0f);
@@ -134,7 +133,7 @@ namespace UnityEngine
 					if (ReferenceEquals(a, b) || ReferenceEquals(ra, rb) || (!(rb is null) && b.collider.id < a.collider.id) || !a.Overlaps(b)) {
 						continue;
 					}
-					Contact contact = new Contact { a = a.collider, b = b.collider, relativeVelocity = ra.velocity - (rb is null ? Vector3.zero : rb.velocity) };
+					Contact contact = new Contact { a = a.collider, b = b.collider };
 					if (a.collider.isTrigger || b.collider.isTrigger) {
 						newTriggers[Key(a.collider, b.collider)] = contact;
 					} else if (!ra.isKinematic || (!(rb is null) && !rb.isKinematic)) {
@@ -177,8 +176,8 @@ namespace UnityEngine
 
 		static void SendPair(Contact c, string message, bool collision)
 		{
-			Send(c.a, c.b, message, collision ? new Collision(c.b, c.relativeVelocity) : null);
-			Send(c.b, c.a, message, collision ? new Collision(c.a, -c.relativeVelocity) : null);
+			Send(c.a, c.b, message, collision ? new Collision(c.b) : null);
+			Send(c.b, c.a, message, collision ? new Collision(c.a) : null);
 		}
 
 		static void Send(Collider self, Collider other, string message, Collision collision)
@@ -245,7 +244,7 @@ namespace UnityEngine
 						float allowed = d > 0f ? other.min[axis] - before.max[axis] : other.max[axis] - before.min[axis];
 						d = d > 0f ? Math.Max(0f, Math.Min(d, allowed)) : Math.Min(0f, Math.Max(d, allowed));
 						blocked = true;
-						contacts[Key(mine.collider, other.collider)] = new Contact { a = mine.collider, b = other.collider, relativeVelocity = rb.velocity };
+						contacts[Key(mine.collider, other.collider)] = new Contact { a = mine.collider, b = other.collider };
 					}
 				}
 				moved[axis] = d;

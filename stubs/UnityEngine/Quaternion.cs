@@ -95,12 +95,6 @@ namespace UnityEngine
 			return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 		}
 
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float d = Math.Min(Math.Abs(Dot(Normalized(a), Normalized(b))), 1f);
-			return (float)(Math.Acos(d) * 2.0 * 180.0 / Math.PI);
-		}
-
 		public static Quaternion LookRotation(Vector3 forward)
 		{
 			return LookRotation(forward, Vector3.up);
@@ -138,34 +132,6 @@ namespace UnityEngine
 				q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
 			}
 			return Normalized(q);
-		}
-
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			if (Dot(a, b) < 0f) {
-				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			}
-			return Normalized(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
-		}
-
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			a = Normalized(a);
-			b = Normalized(b);
-			float d = Dot(a, b);
-			if (d < 0f) {
-				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-				d = -d;
-			}
-			if (d > 0.9995f) {
-				return Lerp(a, b, t);
-			}
-			double th = Math.Acos(d);
-			float sa = (float)(Math.Sin((1 - t) * th) / Math.Sin(th));
-			float sb = (float)(Math.Sin(t * th) / Math.Sin(th));
-			return new Quaternion(a.x * sa + b.x * sb, a.y * sa + b.y * sb, a.z * sa + b.z * sb, a.w * sa + b.w * sb);
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)

@@ -40,17 +40,5 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get {
-				while (true) {
-					Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1f) {
-						return v;
-					}
-				}
-			}
-		}
 	}
 }

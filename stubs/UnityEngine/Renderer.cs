@@ -37,8 +37,4 @@ namespace UnityEngine
 			ownsMaterial = false;
 		}
 	}
-
-	public class MeshRenderer : Renderer
-	{
-	}
 }

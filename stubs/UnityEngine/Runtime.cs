@@ -215,7 +215,7 @@ namespace UnityEngine
 					script.started = true;
 					object result = CallMessage(script, "Start", null, false, false);
 					if (result is IEnumerator routine) {
-						Coroutines.Start(script, routine, "Start");
+						Coroutines.Start(script, routine);
 					}
 				}
 			}

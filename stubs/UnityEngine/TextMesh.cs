@@ -4,6 +4,5 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text = string.Empty;
-		public Color color = Color.white;
 	}
 }

@@ -17,7 +17,5 @@ namespace UnityEngine
 		public static float time { get { return (float)now; } }
 		public static float fixedTime { get { return (float)now; } }
 		public static float deltaTime { get { return FrameLength; } }
-		public static float fixedDeltaTime { get { return FrameLength; } }
-		public static int frameCount { get { return (int)frames; } }
 	}
 }

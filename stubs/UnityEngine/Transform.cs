@@ -71,12 +71,6 @@ namespace UnityEngine
 			get { return parentPart is null ? localScl : Vector3.Scale(parentPart.lossyScale, localScl); }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 localEulerAngles
 		{
 			get { return localRot.eulerAngles; }
@@ -84,24 +78,11 @@ namespace UnityEngine
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Transform parent
 		{
 			get { return parentPart; }
 			set { SetParent(value, true); }
-		}
-
-		public Transform root
-		{
-			get {
-				Transform t = this;
-				while (!(t.parentPart is null)) {
-					t = t.parentPart;
-				}
-				return t;
-			}
 		}
 
 		public int childCount { get { return children.Count; } }
@@ -192,11 +173,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int GetSiblingIndex()
-		{
-			return parentPart is null ? 0 : parentPart.children.IndexOf(this);
-		}
-
 		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
 		{
 			if (relativeTo == Space.World) {
@@ -204,11 +180,6 @@ namespace UnityEngine
 			} else {
 				position += rotation * translation;
 			}
-		}
-
-		public void Translate(float x, float y, float z, Space relativeTo = Space.Self)
-		{
-			Translate(new Vector3(x, y, z), relativeTo);
 		}
 
 		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
@@ -219,11 +190,6 @@ namespace UnityEngine
 			} else {
 				rotation = q * rotation;
 			}
-		}
-
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self)
-		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
 		}
 
 		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
@@ -252,11 +218,6 @@ namespace UnityEngine
 			Vector3 inParent = parentPart is null ? p : parentPart.InverseTransformPoint(p);
 			Vector3 v = Quaternion.Inverse(localRot) * (inParent - localPos);
 			return new Vector3(Divide(v.x, localScl.x), Divide(v.y, localScl.y), Divide(v.z, localScl.z));
-		}
-
-		public Vector3 TransformDirection(Vector3 direction)
-		{
-			return rotation * direction;
 		}
 
 		public bool IsChildOf(Transform other)

@@ -27,10 +27,8 @@ namespace UnityEngine
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
 		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
-		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 
 		public float this[int index]
 		{
@@ -57,19 +55,9 @@ namespace UnityEngine
 			}
 		}
 
-		public void Normalize()
-		{
-			this = normalized;
-		}
-
 		public static float Distance(Vector3 a, Vector3 b)
 		{
 			return (a - b).magnitude;
-		}
-
-		public static float Dot(Vector3 a, Vector3 b)
-		{
-			return a.x * b.x + a.y * b.y + a.z * b.z;
 		}
 
 		public static Vector3 Cross(Vector3 a, Vector3 b)
@@ -94,22 +82,8 @@ namespace UnityEngine
 
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 		{
-			return LerpUnclamped(a, b, Mathf.Clamp01(t));
-		}
-
-		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
-		{
+			t = Mathf.Clamp01(t);
 			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
-
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-		{
-			Vector3 d = target - current;
-			float m = d.magnitude;
-			if (m <= maxDistanceDelta || m == 0f) {
-				return target;
-			}
-			return current + d / m * maxDistanceDelta;
 		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
