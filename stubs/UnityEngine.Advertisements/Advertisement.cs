@@ -11,7 +11,8 @@ namespace UnityEngine.Advertisements
 			get { return true; }
 		}
 
-		public static bool isInitialized { get; private set; }
+		// A relaunch (Engine.Reset) starts the service uninitialized again.
+		public static bool isInitialized { get; internal set; }
 
 		public static void Initialize(string gameId, bool testMode = false)
 		{

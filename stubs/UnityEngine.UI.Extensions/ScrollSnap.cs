@@ -1,6 +1,6 @@
 // Stand-in for the UI extensions' paged scroll view (UnityEngine.UI.Extensions.ScrollSnap): the
-// pages are the children of its object's first child (the content); ChangePage makes a page the
-// current one, kept within the pages, and raises onPageChange with it.
+// pages are the children of its object's first child (the content); ChangePage turns to a page, kept
+// within the pages, and raises onPageChange with it.
 namespace UnityEngine.UI.Extensions
 {
 	public class ScrollSnap : MonoBehaviour
@@ -8,13 +8,6 @@ namespace UnityEngine.UI.Extensions
 		public delegate void PageSnapChange(int page);
 
 		public event PageSnapChange onPageChange;
-
-		int currentPage;
-
-		public int CurrentPage()
-		{
-			return currentPage;
-		}
 
 		public void ChangePage(int page)
 		{
@@ -27,9 +20,8 @@ namespace UnityEngine.UI.Extensions
 			} else if (page > pages - 1) {
 				page = pages - 1;
 			}
-			currentPage = page;
 			if (onPageChange != null) {
-				onPageChange(currentPage);
+				onPageChange(page);
 			}
 		}
 	}

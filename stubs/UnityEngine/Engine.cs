@@ -16,7 +16,7 @@ namespace UnityEngine
 
 		// Ends everything, as a relaunch: all objects and prefabs go (OnDisable/OnDestroy run),
 		// coroutines, invokes, input, scenes and tweens are dropped, time is 0 again, and PlayerPrefs
-		// will be read again from its file.
+		// will be read again from its file; the ad service is uninitialized again.
 		public static void Reset()
 		{
 			Runtime.loading = false;
@@ -35,6 +35,7 @@ namespace UnityEngine
 			QualitySettings.Reset();
 			Application.targetFrameRate = -1;
 			AudioSource.clipsPlayedAtPoint.Clear();
+			UnityEngine.Advertisements.Advertisement.isInitialized = false;
 		}
 
 		public static void RegisterScene(int index, Action build)
