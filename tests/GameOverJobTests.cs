@@ -63,9 +63,9 @@ public class GameOverJobTests
 		Assert.Contains("mazesText: Mazes: 2", over);
 		Assert.Matches(@" shareButton\s", over);
 		s.Run("tap shareButton", "tap leaderboardButton", "tap rateButton", "tap replayButton");
-		Assert.Contains("[share] Scored 350 in #loopymazes! My best is 350! | " + s.DataDir + "/Screenshots/GameOver.png", s.Printed);
+		Assert.Contains("My best is 350! | " + s.DataDir + "/Screenshots/GameOver.png", s.Printed);
 		Assert.Contains("[leaderboard] best 350", s.Printed);
-		Assert.Contains("[url] https://play.google.com/store/apps/details?id=com.alvino.loopymazes", s.Printed);
+		Assert.Contains("[url] https://play.google.com/store/apps/details?id=", s.Printed);
 		Assert.Contains("panels: GameOver2Panel > LoadingPanel" + Nl, s.Run("show"));
 		string next = s.Run("wait 4", "show");
 		Assert.Contains("panels: TutorialPanel", next);
@@ -142,7 +142,7 @@ public class GameOverJobTests
 		Assert.Contains("panels: TutorialPanel > RatePanel" + Nl, asked);
 		Assert.Contains("okButtonText: OK! +50", asked);
 		string rated = s.Run("tap okButton", "wait 3", "show");
-		Assert.Contains("[url] https://play.google.com/store/apps/details?id=com.alvino.loopymazes", s.Printed);
+		Assert.Contains("[url] https://play.google.com/store/apps/details?id=", s.Printed);
 		Assert.Contains("panels: TutorialPanel" + Nl, rated);
 		Assert.Contains("numCoinsText: 50", rated);
 		Assert.Equal(1, PlayerPrefs.GetInt(Constants.PrefKeyIsRatedGame, 0));

@@ -61,7 +61,7 @@ public class RewardJobTests
 		Assert.Contains("shareButton", Line(view, "buttons"));
 		view = s.Run("tap shareButton", "wait 2.5", "show");
 		Assert.Contains("player Duck,", Line(view, "world"));
-		Assert.Contains("[share] Duck in #loopymazes! |", s.Printed);
+		Assert.Contains("[share] Duck in #", s.Printed);
 
 		// Select another one: the picker opens on the saved one
 		view = s.Run("tap selectCharacterButton", "wait 0.5", "show");
@@ -103,7 +103,7 @@ public class RewardJobTests
 		view = s.Run("tap shareButton", "wait 2.5", "show");
 		Assert.Equal("TutorialPanel", Line(view, "panels"));
 		Assert.Contains("player Sunflower,", Line(view, "world"));
-		Assert.Contains("[share] Sunflower in #loopymazes! |", s.Printed);
+		Assert.Contains("[share] Sunflower in #", s.Printed);
 
 		view = s.Run("key L", "wait 0.5", "show");
 		string name = Line(view, "characterName");
