@@ -144,16 +144,6 @@ namespace UnityEngine
 			Random.Seed(seed);
 		}
 
-		// SendMessage(message, arg, DontRequireReceiver) to every active scene object.
-		public static void Broadcast(string message, object arg = null)
-		{
-			foreach (GameObject go in Runtime.SceneObjectsSnapshot()) {
-				if (!go.destroyed && go.activeInHierarchy) {
-					go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
-				}
-			}
-		}
-
 		// All scene objects, active or not, in creation order.
 		public static List<GameObject> SceneObjects()
 		{

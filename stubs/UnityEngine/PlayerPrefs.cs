@@ -11,7 +11,6 @@ namespace UnityEngine
 		sealed class Data
 		{
 			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 
@@ -57,18 +56,6 @@ namespace UnityEngine
 			Prefs.ints[key] = value;
 		}
 
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			float value;
-			return Prefs.floats.TryGetValue(key, out value) ? value : defaultValue;
-		}
-
-		public static void SetFloat(string key, float value)
-		{
-			DeleteKey(key);
-			Prefs.floats[key] = value;
-		}
-
 		public static string GetString(string key, string defaultValue = "")
 		{
 			string value;
@@ -83,19 +70,13 @@ namespace UnityEngine
 
 		public static bool HasKey(string key)
 		{
-			return Prefs.ints.ContainsKey(key) || Prefs.floats.ContainsKey(key) || Prefs.strings.ContainsKey(key);
+			return Prefs.ints.ContainsKey(key) || Prefs.strings.ContainsKey(key);
 		}
 
 		public static void DeleteKey(string key)
 		{
 			Prefs.ints.Remove(key);
-			Prefs.floats.Remove(key);
 			Prefs.strings.Remove(key);
-		}
-
-		public static void DeleteAll()
-		{
-			data = new Data();
 		}
 
 		public static void Save()

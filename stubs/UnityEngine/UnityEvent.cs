@@ -14,11 +14,6 @@ namespace UnityEngine.Events
 			calls.Add(call);
 		}
 
-		public void RemoveListener(UnityAction call)
-		{
-			calls.Remove(call);
-		}
-
 		public void RemoveAllListeners()
 		{
 			calls.Clear();

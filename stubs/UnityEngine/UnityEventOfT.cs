@@ -14,11 +14,6 @@ namespace UnityEngine.Events
 			calls.Add(call);
 		}
 
-		public void RemoveListener(UnityAction<T0> call)
-		{
-			calls.Remove(call);
-		}
-
 		public void RemoveAllListeners()
 		{
 			calls.Clear();
