@@ -57,9 +57,7 @@ public class GameOver2PanelController : MonoBehaviour {
         bool isShownTimeLeft = PlayerPrefs.GetInt(Constants.PrefKeyIsShownDailyRewardTimeLeft, 1) == 1 ? true : false;
         bool isShownFreeGiftTimeLeft = PlayerPrefs.GetInt(Constants.PrefKeyIsShownFreeGiftTimeLeft, 0) == 1 ? true : false;
 
-        int bestScore = PlayerPrefs.GetInt(Constants.PrefKeyBestScore, 0);
-
-        bool isHighScore = Singleton<GameManager>.Instance.score > bestScore ? true : false;
+        bool isHighScore = Singleton<GameManager>.Instance.isHighScore;
 
         bool isAvailableDailyReward = Singleton<GameManager>.Instance.GetComponent<DailyRewardManager>().IsDailyRewardAvailable();
 

@@ -23,10 +23,6 @@ public class OptionsPanelController : MonoBehaviour {
         batterySavingToggle.isOn = PlayerPrefs.GetInt(Constants.PrefKeyBatterySaving, 0) == 1 ? true : false;
         shadowToggle.isOn = PlayerPrefs.GetInt(Constants.PrefKeyShadow, 1) == 1 ? true : false;
         weatherEffectsToggle.isOn = PlayerPrefs.GetInt(Constants.PrefKeyWeatherEffects, 1) == 1 ? true : false;
-
-        // This resets the stored battery-saving flag to off on every open, although the toggle may
-        // still show the saved value.
-        PlayerPrefs.SetInt(Constants.PrefKeyBatterySaving, 0);
     }
 
     public void OnButtonCloseOptions() {

@@ -44,10 +44,10 @@ public class PickCharacterPanelController : MonoBehaviour {
     }
 
     void ScrollToStartPage() {
-        // When nothing has been saved yet, the picker opens on page 27, so the prefab array needs
-        // at least 28 entries.
+        // When nothing has been saved yet, the picker opens on page 28, the character that plays,
+        // so the prefab array needs at least 29 entries.
         int characterIndex = PlayerPrefs.GetInt(Constants.PrefKeyCharacterIndex,
-            27);
+            28);
 
         charactersScrollSnap.GetComponent<Extensions.ScrollSnap>().ChangePage(characterIndex);
     }

@@ -129,6 +129,8 @@ public class DailyRewardPanelController : MonoBehaviour
     public void OnButtonClose()
     {
         Singleton<UIManager>.Instance.CloseDailyReward();
+        if (Singleton<GameManager>.Instance.isGameOver)
+            Singleton<UIManager>.Instance.ShowGameOver2();
         Singleton<SoundManager>.Instance.PlaySfx(Singleton<SoundManager>.Instance.buttonClickSound);
     }
 }

@@ -54,6 +54,8 @@ public class GameManager : Singleton<GameManager> {
 	public bool isStarted;
 	[HideInInspector]
 	public bool shouldAskForRating;
+	[HideInInspector]
+	public bool isHighScore;
 	public int numCoinsToWinPrize = 100;
 	public int numCoinsRewardedForWatchAd = 10;
 	public int numCoinsToUnlockNextSokobanChallenge = 100;
@@ -282,6 +284,7 @@ public class GameManager : Singleton<GameManager> {
 		pacmanMapManager.player.Revive();
 		Singleton<UIManager>.Instance.HideAll();
 		Singleton<UIManager>.Instance.ShowStats();
+		Singleton<UIManager>.Instance.pauseButton.gameObject.SetActive(true);
 	}
 
 	/// <summary>
@@ -355,7 +358,8 @@ public class GameManager : Singleton<GameManager> {
 
 			//Cache best score
 			int bestScore = PlayerPrefs.GetInt(Constants.PrefKeyBestScore, 0);
-			if(score > bestScore) {
+			isHighScore = score > bestScore;
+			if(isHighScore) {
 				this.bestScore = score;
 				PlayerPrefs.SetInt(Constants.PrefKeyBestScore, score);
 				PlayerPrefs.Save();

@@ -62,7 +62,7 @@ public class MapManager : MonoBehaviour
     {
         // Once QUANTUM is set, the theme branch below relies on every enum value having its own
         // branch; a new theme with no branch would keep the previous prefab arrays.
-        if (Singleton<GameManager>.Instance.allTimeReplayCount <= 1)
+        if (Singleton<GameManager>.Instance.allTimeReplayCount < 1)
         {
             currentTheme = MapTheme.QUANTUM;
         }

@@ -8,7 +8,7 @@ public class MissileSpawningTimer : MonoBehaviour
 
 	void Update ()
 	{
-		if (Singleton<GameManager>.Instance.isStarted && Time.time > nextActionTime) {
+		if (Singleton<GameManager>.Instance.isStarted && !Singleton<GameManager>.Instance.isPaused && Time.time > nextActionTime) {
 			nextActionTime = Time.time + spawningRate;
 
 			float percentSpawn = 0.9f;

@@ -476,7 +476,7 @@ public class UIManager : Singleton<UIManager> {
 				// Each animated coin adds its value only when it arrives, so the total rises
 				// gradually over a few seconds.
 				Singleton<GameManager>.Instance.numCoins += 1;
-				numCoinsText.text = string.Format("{0}", Singleton<GameManager>.Instance.numCoins);
+				UpdateCoinScore();
 
 				Destroy(coinImgObj);
 
@@ -491,8 +491,7 @@ public class UIManager : Singleton<UIManager> {
 			numCoinsText.text = string.Format("{0}", Singleton<GameManager>.Instance.numCoins);
 		}
 
-		// This runs before the animated coins land, so the saved count at this point holds only
-		// the instantly added remainder; each landing coin updates the total again.
+		// This saves the instantly added remainder; each landing coin saves the total again.
 		UpdateCoinScore();
 	}
 

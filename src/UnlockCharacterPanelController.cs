@@ -112,6 +112,8 @@ public class UnlockCharacterPanelController : MonoBehaviour
     public void OnButtonClose()
     {
 		Singleton<UIManager>.Instance.CloseUnlockCharacter();
+		if (Singleton<GameManager>.Instance.isGameOver)
+			Singleton<UIManager>.Instance.ShowGameOver2();
         Singleton<SoundManager>.Instance.PlaySfx(Singleton<SoundManager>.Instance.buttonClickSound);
 
 	}

@@ -67,6 +67,8 @@ public class WinPrizePanelController : MonoBehaviour
     public void OnButtonClose()
     {
 		Singleton<UIManager>.Instance.CloseWinPrize();
+		if (Singleton<GameManager>.Instance.isGameOver)
+			Singleton<UIManager>.Instance.ShowGameOver2();
     
 
 		Singleton<SoundManager>.Instance.PlaySfx(Singleton<SoundManager>.Instance.buttonClickSound);

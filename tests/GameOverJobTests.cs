@@ -44,6 +44,7 @@ public class GameOverJobTests
 		string revived = s.Run("tap watchAdButton", "show");
 		Assert.Contains("[ad] rewardedVideo", s.Printed);
 		Assert.Contains("panels: " + Nl, revived);
+		Assert.Contains("buttons: PauseButton" + Nl, revived);
 		Assert.Contains("round playing", revived);
 		Assert.False(Game.pacmanMapManager.player.IsDead());
 	}
@@ -53,26 +54,30 @@ public class GameOverJobTests
 	{
 		using var s = new ExampleSession(9);
 		s.Run("tap bkgPanel/closeButton");
-		// A long-time player with a score over 300 gets the rate button.
+		// A long-time player with a new best gets the rate button.
 		Game.allTimeReplayCount = 25;
 		Game.numMazesFinished = 2;
-		string over = Die(s, 350);
+		string over = Die(s, 250);
 		Assert.Contains("panels: GameOver2Panel" + Nl, over);
-		Assert.Contains("scoreText: Score: 350", over);
-		Assert.Contains("bestScoreText: Best: 350", over);
+		Assert.Contains("scoreText: Score: 250", over);
+		Assert.Contains("bestScoreText: Best: 250", over);
 		Assert.Contains("mazesText: Mazes: 2", over);
 		Assert.Matches(@" shareButton\s", over);
 		s.Run("tap shareButton", "tap leaderboardButton", "tap rateButton", "tap replayButton");
-		Assert.Contains("My best is 350! | " + s.DataDir + "/Screenshots/GameOver.png", s.Printed);
-		Assert.Contains("[leaderboard] best 350", s.Printed);
+		Assert.Contains("My best is 250! | " + s.DataDir + "/Screenshots/GameOver.png", s.Printed);
+		Assert.Contains("[leaderboard] best 250", s.Printed);
 		Assert.Contains("[url] https://play.google.com/store/apps/details?id=", s.Printed);
 		Assert.Contains("panels: GameOver2Panel > LoadingPanel" + Nl, s.Run("show"));
 		string next = s.Run("wait 4", "show");
 		Assert.Contains("panels: TutorialPanel", next);
 		Assert.Contains("round waiting", next);
+		// One that does not beat the best gets no rate button.
+		over = Die(s, 20);
+		Assert.Contains("panels: GameOver2Panel" + Nl, over);
+		Assert.DoesNotContain("rateButton", over);
 
 		s.Launch(9);
-		Assert.Contains("bestScoreText: 350", s.Run("show"));
+		Assert.Contains("bestScoreText: 250", s.Run("show"));
 	}
 
 	[Fact]
@@ -83,6 +88,11 @@ public class GameOverJobTests
 		Assert.Contains("panels: PausePanel" + Nl, paused);
 		Assert.Contains("music quantumMusic stopped", paused);
 		Assert.Contains("round paused", paused);
+		// No missile target appears while paused.
+		for (int i = 0; i < 20; i++) {
+			string view = s.Run("wait 1", "show");
+			Assert.DoesNotContain('+', view.Substring(0, view.IndexOf("legend:")));
+		}
 		s.Run("tap PausePanel");
 		Assert.Contains("resumeCountText: 3", s.Run("wait 0.5", "show"));
 		Assert.Contains("resumeCountText: 2", s.Run("wait 1", "show"));
@@ -101,7 +111,7 @@ public class GameOverJobTests
 	public void Options()
 	{
 		using var s = new ExampleSession(10);
-		Assert.Contains("weather rain, music rainMusic playing", s.Run("key N", "key N", "show"));
+		Assert.Contains("weather rain, music rainMusic playing", s.Run("key N", "show"));
 		Assert.Contains("musicToggle=on soundToggle=on batterySavingToggle=off shadowToggle=on weatherEffectsToggle=on", s.Run("tap optionsButton", "show"));
 		Assert.Contains("weather none, music rainMusic playing", s.Run("tap weatherEffectsToggle", "show"));
 		Assert.Contains("music rainMusic stopped", s.Run("tap musicToggle", "tap soundToggle", "tap batterySavingToggle", "tap shadowToggle", "show"));
@@ -125,6 +135,9 @@ public class GameOverJobTests
 
 		s.Launch(10);
 		Assert.Contains("musicToggle=off soundToggle=off batterySavingToggle=on shadowToggle=off weatherEffectsToggle=off", s.Run("tap optionsButton", "show"));
+		s.Run("tap OptionsPanel/closeButton");
+		s.Launch(10);
+		Assert.Contains("batterySavingToggle=on", s.Run("tap optionsButton", "show"));
 	}
 
 	[Fact]
@@ -158,7 +171,7 @@ public class GameOverJobTests
 		PlayerPrefs.SetInt(Constants.PrefKeyMusic, 0);
 		string quiet = s.Run("key N", "wait 2", "show");
 		Assert.Contains("sounds:" + Nl, quiet);
-		Assert.Contains("music quantumMusic stopped", quiet);
+		Assert.Contains("music summerMusic stopped", quiet);
 
 		// Heard from the player: full volume up to 20 units, then fading out to nothing at 100.
 		PlayerPrefs.SetInt(Constants.PrefKeySound, 1);

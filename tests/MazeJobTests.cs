@@ -51,10 +51,11 @@ public class MazeJobTests
 		Assert.Contains("panels: \n", shown);
 		Assert.Contains("round playing", shown);
 		Assert.Equal(new Vector2(7, 12), Player(shown));
-		// Later rounds draw another theme, with its weather, music and sky, and show the tutorial again.
-		shown = s.Run("key N", "key N", "wait 1", "show");
+		// Later rounds, from the second play on, draw another theme, with its weather, music and sky,
+		// and show the tutorial again.
+		shown = s.Run("key N", "wait 1", "show");
 		Assert.Contains("panels: TutorialPanel\n", shown);
-		Assert.Contains("world: FOREST_WINTER, weather snow, music winterMusic playing, sky Blue2, player Blocky, round waiting", shown);
+		Assert.Contains("world: FOREST_AUTUMN, weather none, music summerMusic playing, sky Purple, player Blocky, round waiting", shown);
 		Assert.Equal(new Vector2(7, 13), Player(shown));
 		shown = s.Run("swipe right", "wait 0.3", "show");
 		Assert.Contains("round playing", shown);

@@ -40,9 +40,13 @@ public class RewardJobTests
 	public void PickingACharacter()
 	{
 		using ExampleSession s = Play(1);
-		// Opens on slot 27, Ninja, locked: a price and a buy button, no select or share
+		// Opens on the character that plays, slot 28
 		string view = s.Run("tap selectCharacterButton", "wait 0.5", "show");
 		Assert.Equal("TutorialPanel > PickCharacterPanel", Line(view, "panels"));
+		Assert.Equal("Blocky", Line(view, "nameText"));
+
+		// Slot 27, Ninja, locked: a price and a buy button, no select or share
+		view = s.Run("tap charactersScrollSnap ChangePage 27", "show");
 		Assert.Equal("Ninja", Line(view, "nameText"));
 		Assert.Equal("$ 0", Line(view, "priceText"));
 		Assert.DoesNotContain("selectButton", Line(view, "buttons"));
@@ -77,11 +81,11 @@ public class RewardJobTests
 	{
 		using ExampleSession s = Play(1);
 		StandardPurchasingModule.AllowPurchasesForTests = true;
-		string view = s.Run("tap selectCharacterButton", "wait 0.5", "tap buyButton", "wait 0.5", "show");
+		string view = s.Run("tap selectCharacterButton", "wait 0.5", "tap charactersScrollSnap ChangePage 27", "tap buyButton", "wait 0.5", "show");
 		Assert.Equal("TutorialPanel > UnlockCharacterPanel", Line(view, "panels"));
 		Assert.Equal("Ninja", Line(view, "characterName"));
 
-		view = s.Run("tap closeButton", "tap selectCharacterButton", "wait 0.5", "show");
+		view = s.Run("tap closeButton", "tap selectCharacterButton", "wait 0.5", "tap charactersScrollSnap ChangePage 27", "show");
 		Assert.Equal("Ninja", Line(view, "nameText"));
 		Assert.Contains("selectButton", Line(view, "buttons"));
 		Assert.DoesNotContain("buyButton", Line(view, "buttons"));
@@ -93,7 +97,11 @@ public class RewardJobTests
 	[Fact]
 	public void UnlockPanel()
 	{
-		using ExampleSession s = Play(1);
+		// Enough coins for the prize, and today's daily reward already taken
+		using ExampleSession s = Play(1, () => {
+			PlayerPrefs.SetInt(Constants.PrefKeyNumCoins, 150);
+			PlayerPrefs.SetString(Constants.PrefKeyLastReceivedDailyRewardDate, Convert.ToString(UnbiasedTime.Instance.Now()));
+		});
 		string view = s.Run("key U", "wait 0.5", "show");
 		Assert.Equal("TutorialPanel > UnlockCharacterPanel", Line(view, "panels"));
 		Assert.Equal("Sunflower", Line(view, "characterName"));
@@ -115,12 +123,21 @@ public class RewardJobTests
 		view = s.Run("key U", "wait 0.5", "show");
 		Assert.Null(Line(view, "newText"));
 		Assert.Equal("TutorialPanel", Line(s.Run("tap closeButton", "show"), "panels"));
+
+		// After a finished round, closing the prize or the character it gives brings game over 2 back
+		s.Run("wait 1.5", "key UpArrow");
+		Singleton<GameManager>.Instance.pacmanMapManager.player.Die();
+		view = s.Run("wait 2.5", "tap winPrizeButton", "tap closeButton", "show");
+		Assert.Equal("GameOver2Panel", Line(view, "panels"));
+		view = s.Run("tap winPrizeButton", "tap openPrizeButton", "wait 9", "show");
+		Assert.Equal("UnlockCharacterPanel", Line(view, "panels"));
+		Assert.Equal("GameOver2Panel", Line(s.Run("tap closeButton", "show"), "panels"));
 	}
 
 	[Fact]
 	public void DailyReward()
 	{
-		using ExampleSession s = Play(17);
+		using ExampleSession s = Play(24);
 		// The testing key offers a random streak: rows for days 39-42, day 42 a character
 		string view = s.Run("key D", "wait 0.5", "show");
 		Assert.Equal("TutorialPanel > DailyRewardPanel", Line(view, "panels"));
@@ -133,9 +150,9 @@ public class RewardJobTests
 		Assert.DoesNotContain("collectButton", Line(view, "buttons"));
 		Assert.Contains("continueButton", Line(view, "buttons"));
 
-		// Day 7 gives a random character
+		// Day 28 gives a random character
 		view = s.Run("tap continueButton", "key D", "wait 0.5", "show");
-		Assert.Contains("RewardValueText: ????\nDaysInARowText: 7", view);
+		Assert.Contains("RewardValueText: ????\nDaysInARowText: 28", view);
 		view = s.Run("tap collectButton", "wait 0.5", "show");
 		Assert.Equal("UnlockCharacterPanel", Line(view, "panels"));
 		Assert.NotNull(Line(view, "characterName"));
@@ -277,5 +294,6 @@ public class RewardJobTests
 		view = s.Run("tap claimButton", "wait 3", "show");
 		Assert.Equal("TutorialPanel > ShopPanel", Line(view, "panels"));
 		Assert.Equal("2010", Line(view, "numCoinsText"));
+		Assert.Equal(2010, PlayerPrefs.GetInt(Constants.PrefKeyNumCoins));
 	}
 }
