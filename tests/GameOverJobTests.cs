@@ -19,7 +19,7 @@ public class GameOverJobTests
 	/// Once the player has dropped in, starts the round, gives it that score and lets the player
 	/// die; returns the view when the game-over panel is up.
 	/// </summary>
-	static string Die(ExampleSession s, int score)
+	internal static string Die(ExampleSession s, int score)
 	{
 		s.Run("wait 1.5", "key UpArrow");
 		Game.score = score;

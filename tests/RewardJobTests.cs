@@ -125,9 +125,8 @@ public class RewardJobTests
 		Assert.Equal("TutorialPanel", Line(s.Run("tap closeButton", "show"), "panels"));
 
 		// After a finished round, closing the prize or the character it gives brings game over 2 back
-		s.Run("wait 1.5", "key UpArrow");
-		Singleton<GameManager>.Instance.pacmanMapManager.player.Die();
-		view = s.Run("wait 2.5", "tap winPrizeButton", "tap closeButton", "show");
+		GameOverJobTests.Die(s, 0);
+		view = s.Run("tap winPrizeButton", "tap closeButton", "show");
 		Assert.Equal("GameOver2Panel", Line(view, "panels"));
 		view = s.Run("tap winPrizeButton", "tap openPrizeButton", "wait 9", "show");
 		Assert.Equal("UnlockCharacterPanel", Line(view, "panels"));
