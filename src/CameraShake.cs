@@ -23,6 +23,11 @@ public class CameraShake : MonoBehaviour
             // Drops by a fixed amount per frame, not per second: with 0.2 minus 0.01, it lasts
             // about 20 frames no matter the frame rate.
             shake_intensity -= shake_decay;
+            if (shake_intensity <= 0)
+            {
+                transform.position = originPosition;
+                transform.rotation = originRotation;
+            }
         }
     }
 

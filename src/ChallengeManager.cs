@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class ChallengeManager : MonoBehaviour {
 
@@ -23,10 +24,10 @@ public class ChallengeManager : MonoBehaviour {
 		string minLeft = string.Empty;
 		if(!IsChallengeAvailable()) {
 			DateTime neededDate = LastFinishedChallengeDate().AddMinutes(minutesBetweenChallenges);
-			TimeSpan tsLeft = neededDate.Subtract(UnbiasedTime.Instance.Now());
+			TimeSpan tsLeft = TimeSpan.FromMinutes(Math.Ceiling(neededDate.Subtract(UnbiasedTime.Instance.Now()).TotalMinutes));
 
 			if(tsLeft.Hours > 0) {
-				minLeft = string.Format("{0}h {1}m", tsLeft.Hours, tsLeft.Minutes + 1);
+				minLeft = string.Format("{0}h {1}m", tsLeft.Hours, tsLeft.Minutes);
 			} else {
 				minLeft = string.Format("{0}m", tsLeft.Minutes);
 			}
@@ -48,7 +49,7 @@ public class ChallengeManager : MonoBehaviour {
 	public void ConsumeChallenge() {
 		int numFinished = PlayerPrefs.GetInt(Constants.PrefKeyNumFinishedChallenges, 0);
 		PlayerPrefs.SetInt(Constants.PrefKeyNumFinishedChallenges, numFinished + 1);
-		PlayerPrefs.SetString(Constants.PrefKeyLastFinishedChallengeDate, Convert.ToString(UnbiasedTime.Instance.Now()));
+		PlayerPrefs.SetString(Constants.PrefKeyLastFinishedChallengeDate, Convert.ToString(UnbiasedTime.Instance.Now(), CultureInfo.InvariantCulture));
 		PlayerPrefs.Save();
 
 		PuzzleLoader.LoadNextSokobanLevel();
@@ -57,12 +58,12 @@ public class ChallengeManager : MonoBehaviour {
 	// Dates the last finished challenge a full wait back, so the next one is available now.
 	public void CheatTimer() {
 		DateTime waitedDate = UnbiasedTime.Instance.Now().AddMinutes(-minutesBetweenChallenges);
-		PlayerPrefs.SetString(Constants.PrefKeyLastFinishedChallengeDate, Convert.ToString(waitedDate));
+		PlayerPrefs.SetString(Constants.PrefKeyLastFinishedChallengeDate, Convert.ToString(waitedDate, CultureInfo.InvariantCulture));
 		PlayerPrefs.Save();
 	}
 
-	// The date is stored and read back with the current culture's format, as GiftManager does.
+	// The date is stored and read back in the invariant culture's format, as GiftManager does.
 	DateTime LastFinishedChallengeDate() {
-		return Convert.ToDateTime(PlayerPrefs.GetString(Constants.PrefKeyLastFinishedChallengeDate));
+		return Convert.ToDateTime(PlayerPrefs.GetString(Constants.PrefKeyLastFinishedChallengeDate), CultureInfo.InvariantCulture);
 	}
 }

@@ -54,7 +54,7 @@ public class CharacterListItem : MonoBehaviour
             buyButton.gameObject.SetActive(true);
 
             // Without an initialized store the buy button stays disabled and shows "N/A" until
-            // OnIAPInitialized updates the price.
+            // OnIAPInitialized updates the price and enables it.
             if (Singleton<GameManager>.Instance.GetComponent<Purchaser>().IsInitialized())
             {
                 // Query Product from IAP Cataglog
@@ -221,8 +221,8 @@ public class CharacterListItem : MonoBehaviour
                 return;
             }
 
-            // This shows the ISO code, unlike Start, which shows the currency symbol.
-            priceText.text = string.Format("{0} {1}", product.metadata.isoCurrencyCode, product.metadata.localizedPrice.ToString());
+            buyButton.interactable = true;
+            priceText.text = string.Format("{0} {1}", MiscUtil.GetCurrencySymbol(product.metadata.isoCurrencyCode), product.metadata.localizedPrice.ToString());
         }
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// One reward a calendar day. PrefKeyLastDailyRewardDaysInARow holds the streak of the reward on
@@ -47,7 +48,7 @@ public class DailyRewardManager : MonoBehaviour {
 
 			//Save timestamp
 			DateTime now = UnbiasedTime.Instance.Now();
-			PlayerPrefs.SetString(Constants.PrefKeyLastReceivedDailyRewardDate, System.Convert.ToString(now));
+			PlayerPrefs.SetString(Constants.PrefKeyLastReceivedDailyRewardDate, System.Convert.ToString(now, CultureInfo.InvariantCulture));
 			PlayerPrefs.Save();
 		}
 	}
@@ -69,8 +70,8 @@ public class DailyRewardManager : MonoBehaviour {
 	/// at 23:00 is a day old at 00:30.
 	/// </summary>
 	int DaysSinceLastReward() {
-		// The date is stored and read back with the current culture's format, as GiftManager does.
-		DateTime lastReceivedDate = System.Convert.ToDateTime(PlayerPrefs.GetString(Constants.PrefKeyLastReceivedDailyRewardDate));
+		// The date is stored and read back in the invariant culture's format, as GiftManager does.
+		DateTime lastReceivedDate = System.Convert.ToDateTime(PlayerPrefs.GetString(Constants.PrefKeyLastReceivedDailyRewardDate), CultureInfo.InvariantCulture);
 		return (int)UnbiasedTime.Instance.Now().Date.Subtract(lastReceivedDate.Date).TotalDays;
 	}
 }

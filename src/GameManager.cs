@@ -470,7 +470,7 @@ public class GameManager : Singleton<GameManager> {
 	#region SHARING
 
 	public void Share(string shareText, string imagePath, string url, string subject = "") {
-		GetComponent<NativeShare>().Share(shareText, imagePath, url, string.Empty);
+		GetComponent<NativeShare>().Share(shareText, imagePath, url, subject);
 	}
 	#endregion
 
@@ -557,12 +557,12 @@ public class GameManager : Singleton<GameManager> {
 			Vector2 spawnPosition = roadWithoutDotCellsList[randomIndex];
 			GameObject fruit = pacmanMapManager.SpawnRandomFruit((int)spawnPosition.x, (int)spawnPosition.y);
 
-			//Show spawning hit particle
-			GameObject hitParticle = Instantiate(Singleton<UIManager>.Instance.hitParticlePrefab) as GameObject;
-			hitParticle.transform.parent = fruit.transform.parent;
-			hitParticle.transform.position = fruit.transform.position;
-
 			if(fruit != null) {
+				//Show spawning hit particle
+				GameObject hitParticle = Instantiate(Singleton<UIManager>.Instance.hitParticlePrefab) as GameObject;
+				hitParticle.transform.parent = fruit.transform.parent;
+				hitParticle.transform.position = fruit.transform.position;
+
 				roadWithoutDotCellsList.RemoveAt(randomIndex);
 			}
 		}
@@ -592,10 +592,12 @@ public class GameManager : Singleton<GameManager> {
 			Vector2 spawnPosition = roadCellsList[randomIndex];
 			GameObject obstacle = pacmanMapManager.SpawnRandomObstacle((int)spawnPosition.x, (int)spawnPosition.y);
 
-			//Show spawning hit particle
-			GameObject hitParticle = Instantiate(Singleton<UIManager>.Instance.hitParticlePrefab) as GameObject;
-			hitParticle.transform.parent = obstacle.transform.parent;
-			hitParticle.transform.position = obstacle.transform.position;
+			if(obstacle != null) {
+				//Show spawning hit particle
+				GameObject hitParticle = Instantiate(Singleton<UIManager>.Instance.hitParticlePrefab) as GameObject;
+				hitParticle.transform.parent = obstacle.transform.parent;
+				hitParticle.transform.position = obstacle.transform.position;
+			}
 		}
 	}
 
@@ -606,12 +608,12 @@ public class GameManager : Singleton<GameManager> {
 			Vector2 spawnPosition = roadWithoutDotCellsList[randomIndex];
 			GameObject weapon = pacmanMapManager.SpawnRandomWeapon((int)spawnPosition.x, (int)spawnPosition.y);
 
-			//Show spawning hit particle
-			GameObject hitParticle = Instantiate(Singleton<UIManager>.Instance.hitParticlePrefab) as GameObject;
-			hitParticle.transform.parent = weapon.transform.parent;
-			hitParticle.transform.position = weapon.transform.position;
-
 			if(weapon != null) {
+				//Show spawning hit particle
+				GameObject hitParticle = Instantiate(Singleton<UIManager>.Instance.hitParticlePrefab) as GameObject;
+				hitParticle.transform.parent = weapon.transform.parent;
+				hitParticle.transform.position = weapon.transform.position;
+
 				roadWithoutDotCellsList.RemoveAt(randomIndex);
 			}
 		}

@@ -87,8 +87,7 @@ public class GameOver1PanelController : MonoBehaviour
         // Ads are never shown to premium players. If no ad is shown, the countdown keeps running.
         if (Advertisement.IsReady("rewardedVideo") && PlayerPrefs.GetInt (Constants.PrefKeyIsPremium, 0) == 0) 
         {
-            // The countdown stops before the ad. A skipped or failed ad then leaves the panel with
-            // no timer running.
+            // The countdown stops before the ad; a skipped or failed ad starts it again.
             CancelInvoke("CountDown");
             var options = new ShowOptions { resultCallback = HandleRewardedAdShowResult };
             Advertisement.Show("rewardedVideo", options);
@@ -105,9 +104,11 @@ public class GameOver1PanelController : MonoBehaviour
             break;
         case ShowResult.Skipped:
             Debug.LogWarning ("Video was skipped.");
+            InvokeRepeating("CountDown", 1, 1);
             break;
         case ShowResult.Failed:
             Debug.LogError ("Video failed to show.");
+            InvokeRepeating("CountDown", 1, 1);
             break; 
         }
     }

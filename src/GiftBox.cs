@@ -44,9 +44,6 @@ public class GiftBox : MonoBehaviour {
 		}
 	}
 
-	/// <summary>
-	/// isOpened is set only here, so the event-driven open path can run again.
-	/// </summary>
 	void OnMouseDown () {
 		if (!isOpened && isTouchedGround) {
 			OpenGiftBox ();
@@ -55,10 +52,14 @@ public class GiftBox : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shake, punch, then award numRewardedCoins through the OpenedGiftBox event and destroy the
-	/// box.
+	/// Once only: shake, punch, then award numRewardedCoins through the OpenedGiftBox event and
+	/// destroy the box.
 	/// </summary>
 	public void OpenGiftBox () {
+		if (isOpened) {
+			return;
+		}
+		isOpened = true;
 		Sequence sequence = DOTween.Sequence ();
 
 		sequence.AppendCallback (delegate() {

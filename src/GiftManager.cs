@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class GiftManager : MonoBehaviour {
 
@@ -28,13 +29,12 @@ public class GiftManager : MonoBehaviour {
 			System.DateTime now = UnbiasedTime.Instance.Now();
 			var lastRecedFreeGiftDate = LastReceivedFreeGiftDate();
 			var neededDate = lastRecedFreeGiftDate.AddMinutes(MinutesRequiredForNextFreeGift());
-			System.TimeSpan tsLeft = neededDate.Subtract(now);
+			// Rounded up to whole minutes: 1h 20m 30s shows "1h 21m", 1h 59m 30s "2h 0m" and 30s "1m".
+			System.TimeSpan tsLeft = TimeSpan.FromMinutes(Math.Ceiling(neededDate.Subtract(now).TotalMinutes));
 
-			// With hours left, minutes are rounded up by one; 1h 20m 30s shows "1h 21m". Under an
-			// hour the minutes are shown as they are.
 			if(tsLeft.Hours > 0) {
 				//Show only hours and minutes
-				minLeft = string.Format("{0}h {1}m", tsLeft.Hours, tsLeft.Minutes + 1);
+				minLeft = string.Format("{0}h {1}m", tsLeft.Hours, tsLeft.Minutes);
 			} else {
 				minLeft = string.Format("{0}m", tsLeft.Minutes);
 			}
@@ -61,7 +61,7 @@ public class GiftManager : MonoBehaviour {
 
 			//Save timestamp
 			DateTime now = UnbiasedTime.Instance.Now();
-			PlayerPrefs.SetString(Constants.PrefKeyLastReceivedFreeGiftDate, System.Convert.ToString(now));
+			PlayerPrefs.SetString(Constants.PrefKeyLastReceivedFreeGiftDate, System.Convert.ToString(now, CultureInfo.InvariantCulture));
 			PlayerPrefs.Save();
 		}
 	}
@@ -100,13 +100,13 @@ public class GiftManager : MonoBehaviour {
 	/// </summary>
 	DateTime LastReceivedFreeGiftDate() {
 		if(PlayerPrefs.HasKey(Constants.PrefKeyLastReceivedFreeGiftDate)) {
-			// The date is stored and read back with the current culture's format, so both must use
-			// the same culture.
-			return System.Convert.ToDateTime(PlayerPrefs.GetString(Constants.PrefKeyLastReceivedFreeGiftDate));
+			// The date is stored and read back in the invariant culture's format, whatever the
+			// device's language or region.
+			return System.Convert.ToDateTime(PlayerPrefs.GetString(Constants.PrefKeyLastReceivedFreeGiftDate), CultureInfo.InvariantCulture);
 		} else {
 			//Save now as first time
 			System.DateTime now = UnbiasedTime.Instance.Now();
-			PlayerPrefs.SetString(Constants.PrefKeyLastReceivedFreeGiftDate, System.Convert.ToString(now));
+			PlayerPrefs.SetString(Constants.PrefKeyLastReceivedFreeGiftDate, System.Convert.ToString(now, CultureInfo.InvariantCulture));
 			PlayerPrefs.Save();
 			return now;
 		}

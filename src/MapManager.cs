@@ -162,11 +162,11 @@ public class MapManager : MonoBehaviour
     // Spawn path background
     protected GameObject SpawnPathBackground(Transform parent)
     {
-        // The quad is only a hidden surface tagged "Ground" on layer 12; its renderer is turned
+        // The box is only a hidden surface tagged "Ground" on layer 12; its renderer is turned
         // off below, so the material colour is not shown.
         Material newMat = new Material(Shader.Find("Diffuse"));
         newMat.color = new Color(64 / 255f, 64 / 255f, 64 / 255f);
-        GameObject bgObj = GameObject.CreatePrimitive(PrimitiveType.Quad);
+        GameObject bgObj = GameObject.CreatePrimitive(PrimitiveType.Cube);
         bgObj.layer = 12;       // Wall Layer
         bgObj.tag = "Ground";
         bgObj.transform.SetParent(parent);

@@ -29,10 +29,6 @@ public class Pokeball : MonoBehaviour {
 		EventManager.StopListening ("ClickedButtonOpenPokeball", OpenPokeball);
 	}
 
-	/// <summary>
-	/// OnMouseDown sets isOpened, but the event path does not, so the event can start the sequence
-	/// again.
-	/// </summary>
 	void OnMouseDown()
 	{
 		if (!isOpened)
@@ -44,6 +40,12 @@ public class Pokeball : MonoBehaviour {
 
 	public void OpenPokeball()
 	{
+		if (isOpened)
+		{
+			return;
+		}
+		isOpened = true;
+
 		// Kills every tween in the game, including the idle hop loop, so only the opening sequence
 		// moves the model.
 		DOTween.KillAll ();

@@ -28,17 +28,15 @@ public class RatePanelController : MonoBehaviour
         // Saved before the reward runs so the rated flag persists even if a later call fails.
         PlayerPrefs.SetInt(Constants.PrefKeyIsRatedGame, 1);
         PlayerPrefs.Save();
-        // OnButtonClose plays its own click sound, so OK and Later each play the click twice.
+        // OnButtonClose plays the click sound.
         OnButtonClose();
         Singleton<GameManager>.Instance.RateGame();
         Singleton<UIManager>.Instance.BurstCoins(numRewardedCoins);
-        Singleton<SoundManager>.Instance.PlaySfx(Singleton<SoundManager>.Instance.buttonClickSound);
     }
 
     public void OnButtonLater()
     {
         OnButtonClose();
-        Singleton<SoundManager>.Instance.PlaySfx(Singleton<SoundManager>.Instance.buttonClickSound);
     }
 
     public void OnButtonClose()

@@ -175,10 +175,10 @@ public class SokobanMapManager : MapManager
                 // getBoxStartPositions order.
                 Vector3 newBoxPosition = new Vector3(puzzle.getBoxPositions()[index].x * cellSize, 0, puzzle.getBoxPositions()[index].y * cellSize);
                 boxes[index].transform.DOLocalMove(newBoxPosition, timeToCompleteOneMove, false);
-                if (puzzleController.isAnyBoxesMoved())
-                {
-                    Singleton<SoundManager>.Instance.PlaySfx(Singleton<SoundManager>.Instance.dragBoxSound);
-                }
+            }
+            if (puzzleController.isAnyBoxesMoved())
+            {
+                Singleton<SoundManager>.Instance.PlaySfx(Singleton<SoundManager>.Instance.dragBoxSound);
             }
         }
         else

@@ -9,19 +9,21 @@ public class Switch : MonoBehaviour
     public Transform switchBase;
     public Transform switchButton;
 
+    private int numOccupants;
+
     void OnTriggerEnter(Collider other)
     {
         if (other.tag == "Player" || other.tag == "WoodBox")
         {
+            numOccupants++;
             PushDown();
         }
     }
 
     void OnTriggerExit(Collider other)
     {
-        // No count of occupants: any leaving object raises the button even if another is still on
-        // it.
-        if (other.tag == "Player" || other.tag == "WoodBox")
+        // The button rises only when the last player or box has left.
+        if ((other.tag == "Player" || other.tag == "WoodBox") && --numOccupants == 0)
         {
             ReleaseUp();
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -29,7 +30,7 @@ public class ChallengeManagerTests
 		Assert.Equal("1h 30m", manager.ChallengeTimeSpanLeft());
 
 		// The wait has passed
-		PlayerPrefs.SetString(Constants.PrefKeyLastFinishedChallengeDate, Convert.ToString(UnbiasedTime.Instance.Now().AddMinutes(-91)));
+		PlayerPrefs.SetString(Constants.PrefKeyLastFinishedChallengeDate, Convert.ToString(UnbiasedTime.Instance.Now().AddMinutes(-91), CultureInfo.InvariantCulture));
 		Assert.True(manager.IsChallengeAvailable());
 	}
 

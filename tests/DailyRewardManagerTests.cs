@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -23,7 +24,7 @@ public class DailyRewardManagerTests
 	// Stored the way the manager stores it (as GiftManager does).
 	static void SetLastRewardDaysAgo(int days)
 	{
-		PlayerPrefs.SetString(Constants.PrefKeyLastReceivedDailyRewardDate, Convert.ToString(DateTime.Now.AddDays(-days)));
+		PlayerPrefs.SetString(Constants.PrefKeyLastReceivedDailyRewardDate, Convert.ToString(DateTime.Now.AddDays(-days), CultureInfo.InvariantCulture));
 	}
 
 	[Fact]

@@ -39,6 +39,13 @@ public class GameOverJobTests
 		Assert.Contains("countDownText: 6", s.Run("wait 3", "show"));
 		Assert.Contains("panels: GameOver2Panel", s.Run("wait 8", "show"));
 
+		// A skipped ad lets the countdown run on to game over 2.
+		s.Run("key N");
+		Die(s, 60);
+		Advertisement.ResultForTests = ShowResult.Skipped;
+		Assert.Contains("panels: GameOver2Panel", s.Run("tap watchAdButton", "wait 10", "show"));
+		Advertisement.ResultForTests = ShowResult.Finished;
+
 		s.Run("key N");
 		Die(s, 60);
 		string revived = s.Run("tap watchAdButton", "show");

@@ -172,6 +172,11 @@ public class MazeJobTests
 		shows = s.Run("wait 3.5", "show");
 		Assert.Contains("round over", shows);
 		Assert.Contains("GameOver2Panel", shows);
+		// A map with no fruits, weapons or obstacles: their spawn events pass quietly.
+		map.fruitPrefabs = map.weaponPrefabs = map.obstaclePrefabs = new GameObject[0];
+		EventManager.TriggerEvent("SpawnFruit");
+		EventManager.TriggerEvent("SpawnWeapon");
+		EventManager.TriggerEvent("SpawnObstable");
 	}
 
 	[Fact]

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -81,7 +83,13 @@ public class RewardJobTests
 	{
 		using ExampleSession s = Play(1);
 		StandardPurchasingModule.AllowPurchasesForTests = true;
-		string view = s.Run("tap selectCharacterButton", "wait 0.5", "tap charactersScrollSnap ChangePage 27", "tap buyButton", "wait 0.5", "show");
+		// The store gets ready only after the list has opened.
+		Purchaser store = Singleton<GameManager>.Instance.GetComponent<Purchaser>();
+		typeof(Purchaser).GetField("storeController", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(store, null);
+		string view = s.Run("tap selectCharacterButton", "wait 0.5", "tap charactersScrollSnap ChangePage 27", "show");
+		Assert.Equal("N/A", Line(view, "priceText"));
+		store.InitializePurchasing();
+		view = s.Run("tap buyButton", "wait 0.5", "show");
 		Assert.Equal("TutorialPanel > UnlockCharacterPanel", Line(view, "panels"));
 		Assert.Equal("Ninja", Line(view, "characterName"));
 
@@ -100,7 +108,7 @@ public class RewardJobTests
 		// Enough coins for the prize, and today's daily reward already taken
 		using ExampleSession s = Play(1, () => {
 			PlayerPrefs.SetInt(Constants.PrefKeyNumCoins, 150);
-			PlayerPrefs.SetString(Constants.PrefKeyLastReceivedDailyRewardDate, Convert.ToString(UnbiasedTime.Instance.Now()));
+			PlayerPrefs.SetString(Constants.PrefKeyLastReceivedDailyRewardDate, Convert.ToString(UnbiasedTime.Instance.Now(), CultureInfo.InvariantCulture));
 		});
 		string view = s.Run("key U", "wait 0.5", "show");
 		Assert.Equal("TutorialPanel > UnlockCharacterPanel", Line(view, "panels"));
@@ -160,6 +168,18 @@ public class RewardJobTests
 	[Fact]
 	public void FreeGift()
 	{
+		// Saved on a phone set to English (United States), read once it is set to Thai.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		try {
+			FreeGiftSession();
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
+	}
+
+	void FreeGiftSession()
+	{
 		using ExampleSession s = Play(1);
 		string view = s.Run("key G", "wait 3", "show");
 		Assert.Contains("helicopter over cell (2, 2)", view);
@@ -167,15 +187,17 @@ public class RewardJobTests
 		view = s.Run("wait 1", "show");
 		Assert.Equal("FreeGiftPanel", Line(view, "panels"));
 
-		view = s.Run("tap openGiftButton", "wait 2.5", "show");
+		// A tap on the shaking box opens it no second time.
+		view = s.Run("tap openGiftButton", "tap GiftBox", "wait 2.5", "show");
 		string gift = Line(view, "numCoinsRewardedContainer");
 		Assert.True(int.Parse(gift) >= 20);
-		Assert.Equal("Next Free Gift in 14m", Line(view, "timeLeftText"));
+		Assert.Equal("Next Free Gift in 15m", Line(view, "timeLeftText"));
 		Assert.Equal(gift, Line(s.Run("wait 3", "show"), "numCoinsText"));
 
+		CultureInfo.CurrentCulture = new CultureInfo("th-TH");
 		view = s.Run("tap continueButton", "wait 1", "show");
 		Assert.Equal("GameOver2Panel", Line(view, "panels"));
-		Assert.Equal("Next Free Gift in 14m", Line(view, "freeGiftTimeLeftLabel"));
+		Assert.Equal("Next Free Gift in 15m", Line(view, "freeGiftTimeLeftLabel"));
 	}
 
 	[Fact]
@@ -205,11 +227,11 @@ public class RewardJobTests
 		using ExampleSession s = Play(1, () => {
 			PlayerPrefs.SetInt(Constants.PrefKeyNumCoins, 100);
 			PlayerPrefs.SetInt(Constants.PrefKeyNumFinishedChallenges, 1);
-			PlayerPrefs.SetString(Constants.PrefKeyLastFinishedChallengeDate, Convert.ToString(UnbiasedTime.Instance.Now()));
+			PlayerPrefs.SetString(Constants.PrefKeyLastFinishedChallengeDate, Convert.ToString(UnbiasedTime.Instance.Now(), CultureInfo.InvariantCulture));
 		});
 		string view = s.Run("tap challengesButton", "wait 0.5", "show");
 		Assert.Equal("TutorialPanel > ChallengesListPanel", Line(view, "panels"));
-		Assert.StartsWith("Available in 3h", Line(view, "idText"));
+		Assert.Equal("Available in 4h 0m", Line(view, "idText"));
 		Assert.Equal("Unlock 100", Line(view, "unlockButtonText"));
 		Assert.Contains("unlockButton", Line(view, "buttons"));
 		Assert.DoesNotContain("selectButton", Line(view, "buttons"));
@@ -261,7 +283,7 @@ public class RewardJobTests
 		Assert.Equal("collectRewardButton", Line(view, "buttons"));
 		view = s.Run("tap collectRewardButton", "wait 3", "show");
 		Assert.Equal("50", Line(view, "numCoinsText"));
-		Assert.StartsWith("Next Challenge in 3h", Line(view, "infoText"));
+		Assert.Equal("Next Challenge in 4h 0m", Line(view, "infoText"));
 		Assert.Equal(1, PlayerPrefs.GetInt(Constants.PrefKeyNumFinishedChallenges));
 
 		view = s.Run("tap continueButton", "show");

@@ -36,6 +36,7 @@ namespace UnityEngine
 			Application.targetFrameRate = -1;
 			AudioSource.clipsPlayedAtPoint.Clear();
 			UnityEngine.Advertisements.Advertisement.isInitialized = false;
+			UnityEngine.Advertisements.Advertisement.ResultForTests = UnityEngine.Advertisements.ShowResult.Finished;
 		}
 
 		public static void RegisterScene(int index, Action build)
