@@ -45,9 +45,8 @@ public class GiftBox : MonoBehaviour {
 	}
 
 	void OnMouseDown () {
-		if (!isOpened && isTouchedGround) {
+		if (isTouchedGround) {
 			OpenGiftBox ();
-			isOpened = true;
 		}
 	}
 

@@ -31,11 +31,7 @@ public class Pokeball : MonoBehaviour {
 
 	void OnMouseDown()
 	{
-		if (!isOpened)
-		{
-			OpenPokeball ();
-			isOpened = true;
-		}
+		OpenPokeball ();
 	}
 
 	public void OpenPokeball()
