@@ -45,8 +45,9 @@ public class GiftBox : MonoBehaviour {
 	}
 
 	void OnMouseDown () {
-		if (isTouchedGround) {
+		if (!isOpened && isTouchedGround) {
 			OpenGiftBox ();
+			isOpened = true;
 		}
 	}
 

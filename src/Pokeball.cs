@@ -31,7 +31,11 @@ public class Pokeball : MonoBehaviour {
 
 	void OnMouseDown()
 	{
-		OpenPokeball ();
+		if (!isOpened)
+		{
+			OpenPokeball ();
+			isOpened = true;
+		}
 	}
 
 	public void OpenPokeball()

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Pressure plate: pressed while a player or wood box is inside the trigger, raised when one
-/// leaves.
+/// Pressure plate: pressed while a player or wood box is inside the trigger, raised when the
+/// last one leaves.
 /// </summary>
 public class Switch : MonoBehaviour
 {
