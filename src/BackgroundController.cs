@@ -73,7 +73,7 @@ public class BackgroundController : MonoBehaviour
 		ClearOldBkg();
 		this.GetComponent<Camera>().backgroundColor = SkyColors.SkyColorDarkBlue;
 
-		GameObject obj = (GameObject) Instantiate(starFieldParticlePrefab);
+		GameObject obj = Instantiate(starFieldParticlePrefab);
 		obj.transform.SetParent(this.transform);
 		obj.transform.localPosition = Vector3.zero;
 		obj.transform.localRotation = Quaternion.identity;

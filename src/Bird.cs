@@ -48,7 +48,7 @@ public class Bird : MonoBehaviour
         flyArea.height = mapHeight + 2 * border;
 
         // vertical or horizontal?
-        var verticalOrHorizontal = Random.value > 0.5f ? true : false;
+        var verticalOrHorizontal = Random.value > 0.5f;
         if (verticalOrHorizontal)
         {
             var left = new Vector3(flyArea.x, this.flyHeight, Random.Range(flyArea.y, flyArea.y + flyArea.height));
@@ -56,7 +56,7 @@ public class Bird : MonoBehaviour
             // angle rather than straight across.
             var right = new Vector3(flyArea.x + flyArea.width, this.flyHeight, flyArea.y + flyArea.height - Random.Range(flyArea.y, flyArea.y + flyArea.height));
 
-            var leftOrRight = Random.value > 0.5f ? true : false;
+            var leftOrRight = Random.value > 0.5f;
             if (leftOrRight)
             {
                 from = left;
@@ -74,7 +74,7 @@ public class Bird : MonoBehaviour
             // Mirrors the X coordinate the same way for bottom-to-top flights.
             var up = new Vector3(flyArea.x + flyArea.width - Random.Range(flyArea.x, flyArea.x + flyArea.width), this.flyHeight, flyArea.y + flyArea.height);
 
-            var bottomOrUp = Random.value > 0.5f ? true : false;
+            var bottomOrUp = Random.value > 0.5f;
             if (bottomOrUp)
             {
                 from = bottom;

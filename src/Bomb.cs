@@ -17,7 +17,7 @@ public class Bomb : MonoBehaviour
 	{
 		if(this.explosionPrefab)
 		{
-            GameObject explosion = (GameObject)Instantiate (this.explosionPrefab);			
+            GameObject explosion = Instantiate (this.explosionPrefab);			
 			explosion.transform.parent = this.transform .parent;
 			explosion.transform.position = this.transform.position;
 		}

@@ -28,7 +28,7 @@ public class Bullet : MonoBehaviour
 					other.gameObject.GetComponent<Enemy>().Die();
 				}
 
-				GameObject hitParticle = (GameObject)Instantiate(this.hitParticlePrefab);
+				GameObject hitParticle = Instantiate(this.hitParticlePrefab);
 				hitParticle.transform.parent = this.transform .parent;
 				hitParticle.transform.position = this.transform.position;
 

@@ -137,7 +137,7 @@ public class ChallengeListItem : MonoBehaviour {
         if (prefab == null)
             return;
 
-        GameObject obj = (GameObject)Instantiate (prefab);
+        GameObject obj = Instantiate (prefab);
         
         if (isThisNextLevel &&
             !GameManager.Instance.GetComponent<ChallengeManager>().IsChallengeAvailable())
@@ -262,7 +262,7 @@ public class ChallengeListItem : MonoBehaviour {
 			GameManager.Instance.numCoins -= toUnlock;
 			Singleton<UIManager>.Instance.UpdateCoinScore();
 
-			GameObject firecracker = (GameObject) Instantiate(Singleton<UIManager>.Instance.fireCrackerParticlePrefab);
+			GameObject firecracker = Instantiate(Singleton<UIManager>.Instance.fireCrackerParticlePrefab);
 			firecracker.transform.parent = this.transform;
 
 			Singleton<SoundManager>.Instance.PlaySfx(Singleton<SoundManager>.Instance.unlockSound);

@@ -95,7 +95,7 @@ public class ChallengesListPanelController : MonoBehaviour
         int numItems = finishedLevels.levels.Length;
         for (int i = 0; i < numItems; i++)
         {
-            GameObject item = Instantiate(sampleListItem) as GameObject;
+            GameObject item = Instantiate(sampleListItem);
             item.transform.SetParent(scrollSnapContent.transform);
 
             ChallengeListItem listItem = item.GetComponent<ChallengeListItem>();

@@ -74,7 +74,7 @@ public class Character : MonoBehaviour {
 		state = State.DEAD;
 		renderer.enabled = false;
 
-		GameObject showUpObj = Instantiate (showUpParticle, transform.transform.position, showUpParticle.transform.rotation);
+		GameObject showUpObj = Instantiate (showUpParticle, transform.position, showUpParticle.transform.rotation);
 		// Waits exactly one particle cycle; the object is destroyed afterwards, so a looping
 		// system would be cut off here.
 		yield return new WaitForSeconds (showUpObj.GetComponentInChildren<ParticleSystem> ().main.duration);

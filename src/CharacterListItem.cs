@@ -182,7 +182,7 @@ public class CharacterListItem : MonoBehaviour
     /// </summary>
     public void Unlock()
     {
-        GameObject fireCrackerParticleObject = Instantiate(Singleton<UIManager>.Instance.fireCrackerParticlePrefab) as GameObject;
+        GameObject fireCrackerParticleObject = Instantiate(Singleton<UIManager>.Instance.fireCrackerParticlePrefab);
         fireCrackerParticleObject.transform.parent = transform;
 
         // The animator is switched off during the punch tweens so it does not override the

@@ -45,7 +45,7 @@ public class FreeGiftPanelController : MonoBehaviour
         // The gift is consumed first, so the time-left text below counts from this opening.
         Singleton<GameManager>.Instance.GetComponent<GiftManager>().ConsumeFreeGift();
 
-        GameObject fireCrackerParticleObject = Instantiate(Singleton<UIManager>.Instance.fireCrackerParticlePrefab) as GameObject;
+        GameObject fireCrackerParticleObject = Instantiate(Singleton<UIManager>.Instance.fireCrackerParticlePrefab);
         fireCrackerParticleObject.transform.parent = transform;
 
         Singleton<UIManager>.Instance.BurstCoins(numRewardedCoins);

@@ -184,7 +184,7 @@ public class GameManager : Singleton<GameManager> {
 		// unlocked list.
 		for(int i = 1; i < playerPrefabs.Length; i++) {
 			bool isPlayerUnlocked = PlayerPrefs.GetInt(playerPrefabs[i].GetComponent<Player>().playerId,
-				playerPrefabs[i].GetComponent<Player>().defaultUnlocked ? 1 : 0) == 1 ? true : false;
+				playerPrefabs[i].GetComponent<Player>().defaultUnlocked ? 1 : 0) == 1;
 
 			if(isPlayerUnlocked) {
 				unlockedPlayers.Add(playerPrefabs[i]);
@@ -559,7 +559,7 @@ public class GameManager : Singleton<GameManager> {
 
 			if(fruit != null) {
 				//Show spawning hit particle
-				GameObject hitParticle = Instantiate(Singleton<UIManager>.Instance.hitParticlePrefab) as GameObject;
+				GameObject hitParticle = Instantiate(Singleton<UIManager>.Instance.hitParticlePrefab);
 				hitParticle.transform.parent = fruit.transform.parent;
 				hitParticle.transform.position = fruit.transform.position;
 
@@ -594,7 +594,7 @@ public class GameManager : Singleton<GameManager> {
 
 			if(obstacle != null) {
 				//Show spawning hit particle
-				GameObject hitParticle = Instantiate(Singleton<UIManager>.Instance.hitParticlePrefab) as GameObject;
+				GameObject hitParticle = Instantiate(Singleton<UIManager>.Instance.hitParticlePrefab);
 				hitParticle.transform.parent = obstacle.transform.parent;
 				hitParticle.transform.position = obstacle.transform.position;
 			}
@@ -610,7 +610,7 @@ public class GameManager : Singleton<GameManager> {
 
 			if(weapon != null) {
 				//Show spawning hit particle
-				GameObject hitParticle = Instantiate(Singleton<UIManager>.Instance.hitParticlePrefab) as GameObject;
+				GameObject hitParticle = Instantiate(Singleton<UIManager>.Instance.hitParticlePrefab);
 				hitParticle.transform.parent = weapon.transform.parent;
 				hitParticle.transform.position = weapon.transform.position;
 

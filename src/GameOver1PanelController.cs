@@ -32,10 +32,10 @@ public class GameOver1PanelController : MonoBehaviour
         InvokeRepeating("CountDown", 1, 1);
 
         // Animate appearance of buttons
-        useCoinsButton.transform.DOMoveX((float)(-640 * Screen.width / Screen.height / 2), 1).SetEase(Ease.InOutElastic).From();
+        useCoinsButton.transform.DOMoveX(-640 * Screen.width / Screen.height / 2, 1).SetEase(Ease.InOutElastic).From();
         // The buttons slide in from half a 640-unit-high screen's width on each side, and From()
         // makes that offset the starting point.
-        watchAdButton.transform.DOMoveX((float)(640 * Screen.width / Screen.height / 2), 1).SetEase(Ease.InOutBack).From();
+        watchAdButton.transform.DOMoveX(640 * Screen.width / Screen.height / 2, 1).SetEase(Ease.InOutBack).From();
     }
 	
     public void OnButtonUseCoinsToContinue()

@@ -54,14 +54,14 @@ public class GameOver2PanelController : MonoBehaviour {
         freeGiftTimeLeftLabel.SetActive(false);
         rateButton.SetActive(false);
 
-        bool isShownTimeLeft = PlayerPrefs.GetInt(Constants.PrefKeyIsShownDailyRewardTimeLeft, 1) == 1 ? true : false;
-        bool isShownFreeGiftTimeLeft = PlayerPrefs.GetInt(Constants.PrefKeyIsShownFreeGiftTimeLeft, 0) == 1 ? true : false;
+        bool isShownTimeLeft = PlayerPrefs.GetInt(Constants.PrefKeyIsShownDailyRewardTimeLeft, 1) == 1;
+        bool isShownFreeGiftTimeLeft = PlayerPrefs.GetInt(Constants.PrefKeyIsShownFreeGiftTimeLeft, 0) == 1;
 
         bool isHighScore = Singleton<GameManager>.Instance.isHighScore;
 
         bool isAvailableDailyReward = Singleton<GameManager>.Instance.GetComponent<DailyRewardManager>().IsDailyRewardAvailable();
 
-        bool isAvailableWinPrize = Singleton<GameManager>.Instance.numCoins >= Singleton<GameManager>.Instance.numCoinsToWinPrize ? true : false;
+        bool isAvailableWinPrize = Singleton<GameManager>.Instance.numCoins >= Singleton<GameManager>.Instance.numCoinsToWinPrize;
 
         bool isAvailableFreeGift = Singleton<GameManager>.Instance.GetComponent<GiftManager>().IsFreeGiftAvailable();
 

@@ -38,7 +38,7 @@ public class Gun : MonoBehaviour {
 	}
 
 	void Shoot () {
-		GameObject bullet = Instantiate (bulletPrefab, transform.TransformPoint (0, 0, 0), transform.rotation) as GameObject;
+		GameObject bullet = Instantiate (bulletPrefab, transform.TransformPoint (0, 0, 0), transform.rotation);
 		Bullet bulletScript = bullet.GetComponent<Bullet> ();
 		bulletScript.owner = owner;
 		// Bullets expire after 5 s whether or not they hit.

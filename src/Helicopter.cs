@@ -148,6 +148,6 @@ public class Helicopter : Plane {
 
 	void Update () {
 		// bladesSpeed is in turns per second; 5 gives 1800 degrees a second.
-		blades.transform.Rotate (new Vector3 (0, bladesSpeed * 360, 0) * Time.deltaTime);
+		blades.Rotate (new Vector3 (0, bladesSpeed * 360, 0) * Time.deltaTime);
 	}
 }

@@ -18,11 +18,11 @@ public class OptionsPanelController : MonoBehaviour {
     void Start() {
 
         // Music, sound, shadows and weather default to on; battery saving defaults to off.
-        musicToggle.isOn = PlayerPrefs.GetInt(Constants.PrefKeyMusic, 1) == 1 ? true : false;
-        soundToggle.isOn = PlayerPrefs.GetInt(Constants.PrefKeySound, 1) == 1 ? true : false;
-        batterySavingToggle.isOn = PlayerPrefs.GetInt(Constants.PrefKeyBatterySaving, 0) == 1 ? true : false;
-        shadowToggle.isOn = PlayerPrefs.GetInt(Constants.PrefKeyShadow, 1) == 1 ? true : false;
-        weatherEffectsToggle.isOn = PlayerPrefs.GetInt(Constants.PrefKeyWeatherEffects, 1) == 1 ? true : false;
+        musicToggle.isOn = PlayerPrefs.GetInt(Constants.PrefKeyMusic, 1) == 1;
+        soundToggle.isOn = PlayerPrefs.GetInt(Constants.PrefKeySound, 1) == 1;
+        batterySavingToggle.isOn = PlayerPrefs.GetInt(Constants.PrefKeyBatterySaving, 0) == 1;
+        shadowToggle.isOn = PlayerPrefs.GetInt(Constants.PrefKeyShadow, 1) == 1;
+        weatherEffectsToggle.isOn = PlayerPrefs.GetInt(Constants.PrefKeyWeatherEffects, 1) == 1;
     }
 
     public void OnButtonCloseOptions() {

@@ -365,7 +365,7 @@ public class PacmanMapManager : MapManager
 			{
 				// If next direction and current direction are not movable
 				player.Turn(direction);
-				player.SetState(global::Character.State.IDLE);
+				player.SetState(Character.State.IDLE);
 			}
 			else
 			{
@@ -399,7 +399,7 @@ public class PacmanMapManager : MapManager
 		}
 
 		//--- Enemy State ---//
-		for (int i = 0, j = (int)enemies.Count; i < j; ++i) {
+		for (int i = 0, j = enemies.Count; i < j; ++i) {
 			if (enemies[i] != null && !enemies[i].IsDead() && player != null)
 			{
 				// Enemy finished moving one cell and waiting for POWERING UP, stay at that position and switching state

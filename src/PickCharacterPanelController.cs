@@ -57,7 +57,7 @@ public class PickCharacterPanelController : MonoBehaviour {
         GameObject prefab = GameManager.Instance.playerPrefabs[itemIndex];
         // Unlock state uses playerId as the PlayerPrefs key, with defaultUnlocked as the fallback
         // when the key is absent.
-        bool isUnlocked = PlayerPrefs.GetInt(prefab.GetComponent<Player>().playerId, prefab.GetComponent<Player>().defaultUnlocked ? 1 : 0) == 1 ? true : false;
+        bool isUnlocked = PlayerPrefs.GetInt(prefab.GetComponent<Player>().playerId, prefab.GetComponent<Player>().defaultUnlocked ? 1 : 0) == 1;
         // Index 0 never shows the share button, even when it is unlocked.
         if (isUnlocked && itemIndex > 0) {
             shareButton.SetActive(true);
@@ -89,7 +89,7 @@ public class PickCharacterPanelController : MonoBehaviour {
             // under the canvas.
             item.transform.localScale = new Vector3(1, 1, 1);
             item.nameText.text = playerPrefab.GetComponent<Player>().playerName;
-            item.isUnlocked = PlayerPrefs.GetInt(playerPrefab.GetComponent<Player>().playerId, playerPrefab.GetComponent<Player>().defaultUnlocked ? 1 : 0) == 1 ? true : false;
+            item.isUnlocked = PlayerPrefs.GetInt(playerPrefab.GetComponent<Player>().playerId, playerPrefab.GetComponent<Player>().defaultUnlocked ? 1 : 0) == 1;
             item.itemIndex = i;
 
             item.player = Instantiate(playerPrefab);

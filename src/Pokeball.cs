@@ -73,7 +73,7 @@ public class Pokeball : MonoBehaviour {
 		seq.AppendInterval (2);
 
 		seq.AppendCallback (()=>{
-			GameObject slashParticle = (GameObject) Instantiate(Singleton<UIManager>.Instance.slashParticlePrefab);
+			GameObject slashParticle = Instantiate(Singleton<UIManager>.Instance.slashParticlePrefab);
 			slashParticle.transform.parent = this.transform;
 			slashParticle.transform.localPosition = new Vector3(0, 100, 0);
 			slashParticle.transform.localRotation = Quaternion.Euler(0, 0, 0);

@@ -220,7 +220,7 @@ public class SokobanMapManager : MapManager
 	private void OnResetSokobanLevel()
 	{
 		// Reset and undo are ignored while a step is under way (MOVING).
-		if (player.state == global::Character.State.MOVING)
+		if (player.state == Character.State.MOVING)
 		{
 			return;
 		}
@@ -244,7 +244,7 @@ public class SokobanMapManager : MapManager
 
 	private void OnUndoSokobanLevel()
 	{
-		if (player.state == global::Character.State.MOVING)
+		if (player.state == Character.State.MOVING)
 		{
 			return;
 		}
@@ -282,7 +282,7 @@ public class SokobanMapManager : MapManager
 			player.currentCell.y = Mathf.RoundToInt(player.transform.localPosition.z / cellSize);
 
 			// Force state to IDLE
-			player.SetState(global::Character.State.IDLE);
+			player.SetState(Character.State.IDLE);
 		}
 	}
 }

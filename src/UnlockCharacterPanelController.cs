@@ -40,7 +40,7 @@ public class UnlockCharacterPanelController : MonoBehaviour
             characterName.text = newCharacter.GetComponent<Player>().playerName;
 
             // When no key is stored, the prefab's defaultUnlocked value decides.
-            bool unlocked = (PlayerPrefs.GetInt(newCharacter.GetComponent<Player>().playerId, (byte)((newCharacter.GetComponent<Player>().defaultUnlocked == true) ? 1 : 0)) == 1) ? true : false;
+            bool unlocked = PlayerPrefs.GetInt(newCharacter.GetComponent<Player>().playerId, newCharacter.GetComponent<Player>().defaultUnlocked ? 1 : 0) == 1;
 
             if (unlocked)
                 newText.SetActive(false);
