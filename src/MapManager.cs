@@ -189,8 +189,7 @@ public class MapManager : MonoBehaviour
             return null;
         }
 
-        GameObject obj;
-        obj = Instantiate(prefab);
+        GameObject obj = Instantiate(prefab);
         obj.transform.SetParent(parent);
         obj.transform.localPosition = new Vector3(x * cellSize, 0, y * cellSize);
         // A random quarter turn (0, 90, 180 or 270 degrees) varies the look of repeated tiles and

@@ -171,8 +171,7 @@ public class PacmanMapManager : MapManager
 	// Spawn a coin
 	public GameObject SpawnCoin(int x, int y)
 	{	
-		GameObject obj = SpawnObject(coinPrefab, mapHolder, x, y);
-		return obj;
+		return SpawnObject(coinPrefab, mapHolder, x, y);
 	}
 
 	// Spawn a random fruit

@@ -12,9 +12,8 @@ public class UnityAdsInitializer : MonoBehaviour
 
     void Start()
     {
-        string gameId = null;
         // The Android id is used on every platform; the iOS id field is not read.
-        gameId = this.androidGameId;
+        string gameId = this.androidGameId;
         // Initialization happens only once even if several initializers start.
         if (Advertisement.isSupported && !Advertisement.isInitialized)
         {
