@@ -68,31 +68,31 @@ public class ChallengeListItem : MonoBehaviour {
         for (int i = 0; i < mapLevel.lines.Length; i ++)
         {
             // Spaces before the first wall of a row are outside the map and get no tile.
-            bool passA_Wall = true;
+            bool beforeFirstWall = true;
             for (int j = 0; j < mapLevel.lines[i].Length; j ++)
             {
                 if (mapLevel.lines[i][j] == '#')
                 {
                     // just don't spawn it
-                    passA_Wall = false;
+                    beforeFirstWall = false;
                 }
                 else if (mapLevel.lines[i][j] == ' ')
                 {
-                    if (!passA_Wall)
+                    if (!beforeFirstWall)
                     {
-                        bool seenWall = true;
+                        bool isIslandAtEnd = true;
                         // A space only gets a floor tile if a wall follows later in the row;
                         // trailing spaces after the last wall stay empty.
                         for (int k = j; k < mapLevel.lines[i].Length; k ++)
                         {
                             if (mapLevel.lines[i][k] == '#')
                             {
-                                seenWall = false;
+                                isIslandAtEnd = false;
                                 break;
                             }
                         }
 
-                        if (!seenWall)
+                        if (!isIslandAtEnd)
                         {
                             // spawn a wall prefab
                             SpawnMapObject(wallPrefab, i, j, xOffset, zOffset);
@@ -240,9 +240,9 @@ public class ChallengeListItem : MonoBehaviour {
         {
             // The reward is looked up by the number of finished challenges minus one, clamped at 0
             // when none are done.
-            int tmpNumFinishedChallenges = PlayerPrefs.GetInt(Constants.PrefKeyNumFinishedChallenges) - 1;
+            int lastFinishedChallengeIndex = PlayerPrefs.GetInt(Constants.PrefKeyNumFinishedChallenges) - 1;
             int value = GameManager.Instance.GetComponent<ChallengeManager>().GetChallengeRewardValue(
-                                    tmpNumFinishedChallenges >= 0 ? tmpNumFinishedChallenges : 0);
+                                    lastFinishedChallengeIndex >= 0 ? lastFinishedChallengeIndex : 0);
 
             GameManager.Instance.NewSokobanMap(mapString, levelIndex, value);
         }

@@ -49,13 +49,13 @@ public class EdibleObject : MonoBehaviour {
 		);
 		float jumpPower = UnityEngine.Random.Range (2f, 4f);
 		// Random.Range with ints excludes the upper bound, so 1 or 2 jumps.
-		int no = UnityEngine.Random.Range (1, 3);
+		int numJumps = UnityEngine.Random.Range (1, 3);
 
 		// Collider removed first so the object cannot be eaten again while it jumps away.
 		sequence.AppendCallback (delegate {
 			Destroy (GetComponent<Collider> ());
 		});
-		sequence.Append (transform.DOJump (randomJumpPos, jumpPower, no, 1));
+		sequence.Append (transform.DOJump (randomJumpPos, jumpPower, numJumps, 1));
 		sequence.AppendCallback (delegate {
 			Destroy (gameObject);
 		});

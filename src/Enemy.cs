@@ -33,7 +33,7 @@ public class Enemy : Character {
         // If the only option is the reverse, it is kept as the fallback; ties go to the earlier
         // list entry.
         Direction decision = turnableDirections[0];
-		float neareastDistance = 1000000;
+		float nearestDistance = 1000000;
 
 		for (int i = 0; i < turnableDirections.Count; i++) {
             if (opposite == turnableDirections[i])
@@ -43,8 +43,8 @@ public class Enemy : Character {
 
 			Vector2 dest = MiscUtil.FindDestinationCell (currentCell, turnableDirections [i]);
 			int distance = MiscUtil.ComputeCellDistance (dest, playerCellPos);
-			if (distance < neareastDistance) {
-				neareastDistance = distance;
+			if (distance < nearestDistance) {
+				nearestDistance = distance;
 				decision = turnableDirections [i];
 			}
 		}
@@ -66,7 +66,7 @@ public class Enemy : Character {
         Direction opposite = MiscUtil.FindOppositeDirection(currentHeading);
 
         Direction decision = turnableDirections[0];
-        float fartestDistance = 0;
+        float farthestDistance = 0;
 
         for (int i = 0; i < turnableDirections.Count; i++)
         {
@@ -77,9 +77,9 @@ public class Enemy : Character {
 
             Vector2 dest = MiscUtil.FindDestinationCell(currentCell, turnableDirections[i]);
             int distance = MiscUtil.ComputeCellDistance(dest, playerCellPos);
-            if (distance > fartestDistance)
+            if (distance > farthestDistance)
             {
-                fartestDistance = distance;
+                farthestDistance = distance;
                 decision = turnableDirections[i];
             }
         }

@@ -219,10 +219,10 @@ public class GameOver2PanelController : MonoBehaviour {
     public void OnButtonShare() {
 
         string img = Singleton<GameManager>.Instance.GetComponent<TakeScreenshot>().savedScreenshotPath;
-        string subject = string.Format("Scored {0} in #loopymazes! My best is {1}!", Singleton<GameManager>.Instance.score, Singleton<GameManager>.Instance.bestScore);
+        string shareText = string.Format("Scored {0} in #loopymazes! My best is {1}!", Singleton<GameManager>.Instance.score, Singleton<GameManager>.Instance.bestScore);
         string bodyUrl = "http://www.studio.example";
 
-        Singleton<GameManager>.Instance.Share(subject, img, bodyUrl, string.Empty);
+        Singleton<GameManager>.Instance.Share(shareText, img, bodyUrl, string.Empty);
 
         shouldShowAd = false;
 

@@ -27,8 +27,8 @@ public class GiftManager : MonoBehaviour {
 		string minLeft = string.Empty;
 		if(!IsFreeGiftAvailable()) {
 			System.DateTime now = UnbiasedTime.Instance.Now();
-			var lastRecedFreeGiftDate = LastReceivedFreeGiftDate();
-			var neededDate = lastRecedFreeGiftDate.AddMinutes(MinutesRequiredForNextFreeGift());
+			var lastReceivedFreeGiftDate = LastReceivedFreeGiftDate();
+			var neededDate = lastReceivedFreeGiftDate.AddMinutes(MinutesRequiredForNextFreeGift());
 			// Rounded up to whole minutes: 1h 20m 30s shows "1h 21m", 1h 59m 30s "2h 0m" and 30s "1m".
 			System.TimeSpan tsLeft = TimeSpan.FromMinutes(Math.Ceiling(neededDate.Subtract(now).TotalMinutes));
 

@@ -246,28 +246,28 @@ public class PacmanMapManager : MapManager
 	{
 		GameObject obj = SpawnObject(teleportPrefab, mapHolder, x, y);
 
-		Vector2 temp = new Vector2(x, y);
+		Vector2 teleportedCell = new Vector2(x, y);
 
 		// An edge cell sends the player to the cell just inside the opposite edge, e.g. row 0 goes
 		// to row rows - 2 = 29 and col 27 goes to col 1.
 		if (x == 0)
 		{
-			temp.x = rows - 2;
+			teleportedCell.x = rows - 2;
 		}
 		else if (x == rows - 1)
 		{
-			temp.x = 1;
+			teleportedCell.x = 1;
 		}
 		else if (y == 0)
 		{
-			temp.y = cols - 2;
+			teleportedCell.y = cols - 2;
 		}
 		else if (y == cols - 1)
 		{
-			temp.y = 1;
+			teleportedCell.y = 1;
 		}
 			
-		Vector3 teleportedPosition = new Vector3(temp.x * cellSize, 0, temp.y * cellSize);
+		Vector3 teleportedPosition = new Vector3(teleportedCell.x * cellSize, 0, teleportedCell.y * cellSize);
 		obj.GetComponent<Teleport>().SetTeleportedPosition(teleportedPosition);
 		return obj;
 	}

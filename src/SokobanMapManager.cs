@@ -207,14 +207,14 @@ public class SokobanMapManager : MapManager
 			Singleton<GameManager>.Instance.GetComponent<ChallengeManager>().ConsumeChallenge();
 		}
 
-		// Camera is already a child of the player, so don't reparenting this boat.
-		GameObject boat = Instantiate(pickupPlane);
-		boat.transform.SetParent(mapHolder);
+		// Camera is already a child of the player, so don't reparenting this helicopter.
+		GameObject helicopter = Instantiate(pickupPlane);
+		helicopter.transform.SetParent(mapHolder);
 
-		// Move boat to player position
+		// Move the helicopter to the player position
 		Vector2 playerPosition = new Vector2(puzzle.getPlayerPosition().x, puzzle.getPlayerPosition().y);
-        Vector3 boatPosition = new Vector3(playerPosition.x * cellSize, 0, playerPosition.y * cellSize);
-        boat.GetComponent<Helicopter>().ComeToPickUp(player.gameObject, boatPosition);
+        Vector3 pickupPosition = new Vector3(playerPosition.x * cellSize, 0, playerPosition.y * cellSize);
+        helicopter.GetComponent<Helicopter>().ComeToPickUp(player.gameObject, pickupPosition);
     }
 
 	private void OnResetSokobanLevel()
