@@ -7,7 +7,7 @@ using Xunit;
 /// power-ups and enemies, the pieces that fall on the round, and the testing keys. Seed 1 gives a
 /// maze where the player, from its start (7, 13), runs right to (7, 16) and up that corridor to (11, 16).
 /// </summary>
-public class MazeJobTests
+public class MazeTests
 {
 	/// <summary>
 	/// The maze the last `show` printed, bottom line (x = 0) first, so maze[x][y] is cell (x, y).

@@ -6,10 +6,10 @@ using UnityEngine.Purchasing;
 using Xunit;
 
 /// <summary>
-/// Jobs 12-19: the character picker, the unlock panel and the rewards (daily reward, free gift,
-/// win prize, challenges, the Sokoban challenge, the shop), played through the example.
+/// The character picker, the unlock panel and the rewards (daily reward, free gift, win prize,
+/// challenges, the Sokoban challenge, the shop), played through the example.
 /// </summary>
-public class RewardJobTests
+public class RewardTests
 {
 	/// <summary>
 	/// Starts the game (after `saved` has written what an earlier play left behind, relaunching on
@@ -133,7 +133,7 @@ public class RewardJobTests
 		Assert.Equal("TutorialPanel", Line(s.Run("tap closeButton", "show"), "panels"));
 
 		// After a finished round, closing the prize or the character it gives brings game over 2 back
-		GameOverJobTests.Die(s, 0);
+		GameOverTests.Die(s, 0);
 		view = s.Run("tap winPrizeButton", "tap closeButton", "show");
 		Assert.Equal("GameOver2Panel", Line(view, "panels"));
 		view = s.Run("tap winPrizeButton", "tap openPrizeButton", "wait 9", "show");

@@ -6,10 +6,10 @@ using UnityEngine.Advertisements;
 using Xunit;
 
 /// <summary>
-/// Jobs 8-11 and 20-22, played through the example: death and the two game-over panels, pause,
-/// options, the rate prompt and the in-house ad, sound settings, and ads.
+/// Played through the example: death and the two game-over panels, pause, options, the rate
+/// prompt and the in-house ad, sound settings, and ads.
 /// </summary>
-public class GameOverJobTests
+public class GameOverTests
 {
 	static readonly string Nl = Environment.NewLine;
 
@@ -135,7 +135,7 @@ public class GameOverJobTests
 		Assert.Contains("RestorePurchases continuing", log.ToString());
 		Assert.Equal(0, PlayerPrefs.GetInt(Constants.PrefKeyIsPremium, 0));
 
-		// Issue 12: with weather effects off the next mazes keep a clear sky, even in winter.
+		// With weather effects off the next mazes keep a clear sky, even in winter.
 		string[] worlds = Enumerable.Range(0, 3).Select(i => s.Run("key N", "show").Split('\n').First(line => line.StartsWith("world"))).ToArray();
 		Assert.All(worlds, world => Assert.Contains("weather none", world));
 		Assert.Contains(worlds, world => world.Contains("FOREST_WINTER"));
