@@ -5,7 +5,7 @@ using UnityEngine;
 public class Enemy : Character {
 	public float respawnDuration = 5.0f;
     /// <summary>
-    /// Unused by the methods shown here.
+    /// Cell distance within which the enemy chases the player, or runs from a powered-up one.
     /// </summary>
     public int rangeToAttackOrRun = 10;
 
