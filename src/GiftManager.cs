@@ -46,18 +46,18 @@ public class GiftManager : MonoBehaviour {
 		if(IsFreeGiftAvailable()) {
 			// Only ConsumeFreeGift moves the index and the timestamp, so asking for a gift can
 			// repeat without using it up.
-			int freeGiftCalled = PlayerPrefs.GetInt(Constants.PrefKeyLastFreeGiftSpanIndex, 0);
+			int spanIndex = PlayerPrefs.GetInt(Constants.PrefKeyLastFreeGiftSpanIndex, 0);
 
 			//Call event get number of coins to show
-			EventManager.TriggerEvent("RequestFreeGift", GetGiftValue(freeGiftCalled));
+			EventManager.TriggerEvent("RequestFreeGift", GetGiftValue(spanIndex));
 		}
 	}
 
 	public void ConsumeFreeGift() {
 		if(IsFreeGiftAvailable()) {
-			int freeGiftCalled = PlayerPrefs.GetInt(Constants.PrefKeyLastFreeGiftSpanIndex, 0);
+			int spanIndex = PlayerPrefs.GetInt(Constants.PrefKeyLastFreeGiftSpanIndex, 0);
 			//Increase span index
-			PlayerPrefs.SetInt(Constants.PrefKeyLastFreeGiftSpanIndex, freeGiftCalled + 1);
+			PlayerPrefs.SetInt(Constants.PrefKeyLastFreeGiftSpanIndex, spanIndex + 1);
 
 			//Save timestamp
 			DateTime now = UnbiasedTime.Instance.Now();
@@ -85,9 +85,9 @@ public class GiftManager : MonoBehaviour {
 	int MinutesRequiredForNextFreeGift() {
 		int minutesNeeded = -1;
 
-		int freeGiftCalled = PlayerPrefs.GetInt(Constants.PrefKeyLastFreeGiftSpanIndex, 0);
-		if(freeGiftCalled < freeGiftSpans.Length) {
-			minutesNeeded = freeGiftSpans[freeGiftCalled];
+		int spanIndex = PlayerPrefs.GetInt(Constants.PrefKeyLastFreeGiftSpanIndex, 0);
+		if(spanIndex < freeGiftSpans.Length) {
+			minutesNeeded = freeGiftSpans[spanIndex];
 		} else {
 			// After the configured spans run out, every later gift needs 360 minutes (6 hours).
 			minutesNeeded = 360;

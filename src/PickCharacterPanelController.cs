@@ -81,10 +81,10 @@ public class PickCharacterPanelController : MonoBehaviour {
         for (int i = 0; i < numCharacters; i++) {
             GameObject playerPrefab = GameManager.Instance.playerPrefabs[i];
 
-            GameObject gameObject = Instantiate(sampleCharacterListItem);
-            gameObject.transform.SetParent(scrollSnapContent.transform);
+            GameObject itemObject = Instantiate(sampleCharacterListItem);
+            itemObject.transform.SetParent(scrollSnapContent.transform);
 
-            CharacterListItem item = gameObject.GetComponent<CharacterListItem>();
+            CharacterListItem item = itemObject.GetComponent<CharacterListItem>();
             // SetParent keeps world scale by default, so the scale is reset to 1 after reparenting
             // under the canvas.
             item.transform.localScale = new Vector3(1, 1, 1);
@@ -93,7 +93,7 @@ public class PickCharacterPanelController : MonoBehaviour {
             item.itemIndex = i;
 
             item.player = Instantiate(playerPrefab);
-            item.player.transform.SetParent(gameObject.transform);
+            item.player.transform.SetParent(itemObject.transform);
             item.player.transform.localRotation = Quaternion.Euler(-20, 45, -20);
             // The 3D model is scaled by 100 and pushed back in z so it shows at UI pixel scale in
             // front of its card.
